@@ -2,7 +2,9 @@
 # Builds every project and runs the xunit tests under Mono; ends with "N passed, N failed".
 set -uo pipefail
 cd "$(dirname "$0")"
-dotnet build tests/SecureTests/SecureTests.csproj -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
+for p in 00[1-9]*/*.csproj tests/SecureTests/SecureTests.csproj; do
+  dotnet build "$p" -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
+done
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 out=$(MONO_IOMAP=all mono "$runner" tests/SecureTests/bin/Debug/net48/SecureTests.dll -noshadow 2>&1); rc=$?
 echo "$out"
