@@ -2,7 +2,7 @@
 # Builds every project and runs the xunit tests under Mono; ends with "N passed, N failed".
 set -uo pipefail
 cd "$(dirname "$0")"
-for p in 00[1-9]*/*.csproj tests/SecureTests/SecureTests.csproj; do
+for p in 0*/*.csproj tests/SecureTests/SecureTests.csproj; do
   dotnet build "$p" -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 done
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
