@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.IO;
 using System.Security.Cryptography;
@@ -1151,8 +1152,18 @@ namespace secure
             #endregion
         }
 
+        /// <summary>
+        /// Drops the null characters that pad the end of the decrypted text.
+        /// </summary>
         private static void RemoveTrailing(ref byte[] buffer, Encoding encType)
         {
+            int size = encType.GetByteCount("\0");
+            int end = buffer.Length;
+            while (end >= size && buffer.Skip(end - size).Take(size).All(b => b == 0))
+            {
+                end -= size;
+            }
+            Array.Resize(ref buffer, end);
         }
     }
 }

@@ -24,3 +24,19 @@ public class CDecodeTests
         Assert.Equal((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, ex.ErrorID);
     }
 }
+
+public class CDecodeRoundTripTests
+{
+    [Fact]
+    public void BytesLoseBomAndTrailingPadding()
+    {
+        var des = new TripleDESCryptoServiceProvider();
+        byte[] key = new byte[24], iv = new byte[8];
+        for (int i = 0; i < 24; i++) key[i] = (byte)(i * 7 + 3);
+        byte[] plain = new byte[] { 0xEF, 0xBB, 0xBF, (byte)'h', (byte)'i', 0, 0 };
+        byte[] cipher = des.CreateEncryptor(key, iv).TransformFinalBlock(plain, 0, plain.Length);
+        byte[] output = null;
+        new CDecode().DecryptFile(cipher, ref output, des, key, iv);
+        Assert.Equal(new byte[] { (byte)'h', (byte)'i' }, output);
+    }
+}
