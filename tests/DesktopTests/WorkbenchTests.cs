@@ -116,4 +116,19 @@ public class WorkbenchTests
         Assert.Equal("/etc/rooted.xml", own[0]);
         Assert.Equal(Path.Combine(dir, "a.xml"), own[1]);
     }
+
+    [Fact]
+    public void BadCodesAndFieldsReachTheLoggers()
+    {
+        string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+        File.WriteAllText(Path.Combine(dir, "def.xml"), "<Codeplug model=\"BADMODEL\" version=\"1\" series=\"X\" codepage=\"1252\" size=\"10\"><Node name=\"root\">"
+            + "<Field name=\"mode\" kind=\"List\" offset=\"8\" bits=\"8\" vct=\"VCTInteger\" cpt=\"CPTList\"><Item value=\"0\" text=\"A\"/><Item value=\"1\" text=\"B\"/></Field>"
+            + "<Field name=\"odd\" kind=\"Str\" offset=\"9\" bits=\"8\" vct=\"VCTASCII\" cpt=\"CPTCustomized\" unpack=\"NoSuchFunction\"/></Node></Codeplug>");
+        File.WriteAllBytes(Path.Combine(dir, "cp.bin"), new byte[] { (byte)'B', (byte)'A', (byte)'D', (byte)'M', (byte)'O', (byte)'D', (byte)'E', (byte)'L', 7, 65 });
+        var doc = Document.Open(Path.Combine(dir, "cp.bin"), new[] { Path.Combine(dir, "def.xml") });
+        Assert.Equal(-1, ((ListField)doc.Fields[0]).AbsIndex);
+        string log = File.ReadAllText(CMT.Utility.LogManager.LogFile);
+        Assert.Contains("[UnPack_Logger] ERROR Transform error:/root/mode", log);
+        Assert.Contains("[UnPack_Logger] ERROR /root/odd transform can't found function:NoSuchFunction", log);
+    }
 }
