@@ -74,9 +74,18 @@ namespace Pritatro.CommonTool.CPSCore.StartUp
             Menu = new MainMenu(new[] { file, language });
             Shown += (s, e) =>
             {
-                if (!string.IsNullOrEmpty(WorkbenchSingleton.StartupOpenFilePath))
+                // Shown is raised before the message loop runs, so its errors are handed to the
+                // thread exception handler here, as the loop does for later events.
+                try
                 {
-                    OpenCodeplug(WorkbenchSingleton.StartupOpenFilePath);
+                    if (!string.IsNullOrEmpty(WorkbenchSingleton.StartupOpenFilePath))
+                    {
+                        OpenCodeplug(WorkbenchSingleton.StartupOpenFilePath);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Application.OnThreadException(ex);
                 }
             };
         }
