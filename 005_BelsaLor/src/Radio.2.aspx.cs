@@ -13,14 +13,8 @@ using System.Text;
 using System.Windows;
 using System.Globalization;
 using BelsaLor.Applications.basepage;
-using SQLite;
-using BelsaLor.BusinessLogic;
-using BelsaLor.Applications.Authentication;
 using System.IO.Compression;
 using Newtonsoft.Json;
-using BelsaLor.BusinessLogic.Common;
-using BelsaLor.Applications.PostUpload;
-using BelsaLor.BusinessLogic.Encryption;
 
 namespace BelsaLor
 {

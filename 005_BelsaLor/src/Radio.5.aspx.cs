@@ -1,9 +1,7 @@
-using BelsaLor.DataAccessLayer;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
-using System.Web.Optimization;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using BelsaLor.Applications.basepage;

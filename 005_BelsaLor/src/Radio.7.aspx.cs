@@ -14,7 +14,6 @@ using System.Xml.Serialization;
 using System.Web.Services;
 using System.Linq.Expressions;
 using BelsaLor;
-using BelsaLor.Serial;
 using BelsaLor.Applications.serialProcess;
 using BelsaLor.Applications.basepage;
 
@@ -23,7 +22,7 @@ namespace BelsaLor
     public partial class Radio : Applications.basepage.BasePage
     {
         //시리얼통신모듈
-        SerialProcess serial;
+        // serial: declared in Radio.10.aspx.cs
 
         private static string SqlText(string value)
         {
