@@ -1,0 +1,1 @@
+<%@ Application Inherits="BelsaLor.Global" Language="C#" %>
