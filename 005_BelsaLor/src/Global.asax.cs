@@ -1,6 +1,8 @@
 // Application state shared by every page: the settings and channels of the radio or profile
 // being edited, the write buffers sent to the radio and the profile lists, as static fields.
 using System;
+using System.Data.SQLite;
+using System.IO;
 using System.Web;
 
 namespace BelsaLor
@@ -86,5 +88,18 @@ namespace BelsaLor
         public static string g_open_file_name = "", g_open_file_path = "", g_open_profile_name = "", g_open_profile_path = "",
             g_save_file_name = "", g_save_file_path = "";
         public static bool[] g_chek_read_password, g_read_radio_chek_password = new bool[100];
+
+        // Creates Database/mywebcps.db from Database/schema.sql on the first start.
+        protected void Application_Start(object sender, EventArgs e)
+        {
+            string db = Server.MapPath("~/Database/mywebcps.db");
+            if (File.Exists(db)) return;
+            using (var connection = new SQLiteConnection("Data Source=" + db))
+            using (var command = new SQLiteCommand(File.ReadAllText(Server.MapPath("~/Database/schema.sql")), connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
     }
 }
