@@ -70,13 +70,8 @@ public class WebHost : MarshalByRefObject
         public override void SendResponseFromMemory(byte[] data, int length) { context.Response.OutputStream.Write(data, 0, length); }
         public override void SendResponseFromFile(string filename, long offset, long length)
         {
-            using (var file = File.OpenRead(filename)) { file.Seek(offset, SeekOrigin.Begin); SendStream(file, length); }
-        }
-        void SendStream(Stream stream, long length)
-        {
             byte[] buffer = new byte[length];
-            int read = stream.Read(buffer, 0, (int)length);
-            SendResponseFromMemory(buffer, read);
+            using (var file = File.OpenRead(filename)) { file.Seek(offset, SeekOrigin.Begin); SendResponseFromMemory(buffer, file.Read(buffer, 0, (int)length)); }
         }
         public override void FlushResponse(bool finalFlush) { context.Response.OutputStream.Flush(); }
         public override void EndOfRequest() { context.Response.Close(); }
