@@ -516,7 +516,7 @@ namespace BelsaLor
             {
                 string[] ports = SerialPort.GetPortNames();
 
-                IEnumerable<string> PList = searcher.Get().Cast<ManagementBaseObject>().ToList().Select(p => p["Caption"].ToString());
+                IEnumerable<string> PList = PortCaptions(searcher);
 
                 var tList = ports.Select(n => n + " - " + PList.FirstOrDefault(s => s.Contains("(" + n + ")"))).ToList();
 
@@ -533,6 +533,15 @@ namespace BelsaLor
             object[] RefreshComports = aryTmp.ToArray();
 
             return RefreshComports;
+        }
+        /// <summary>
+        /// Device captions of the serial ports from WMI; where WMI is missing (Mono) there are none,
+        /// and the port list holds the bare names from SerialPort.GetPortNames.
+        /// </summary>
+        static IEnumerable<string> PortCaptions(ManagementObjectSearcher searcher)
+        {
+            try { return searcher.Get().Cast<ManagementBaseObject>().ToList().Select(p => p["Caption"].ToString()); }
+            catch (NotImplementedException) { return new string[0]; }
         }
         [WebMethod]
         public static string ChangeHelpPaneSetting(object Products)

@@ -95,7 +95,7 @@ namespace BelsaLor
         protected global::System.Web.UI.HtmlControls.HtmlImage scan_list_img;
         protected global::System.Web.UI.HtmlControls.HtmlImage customized_pl_img;
         protected global::System.Web.UI.HtmlControls.HtmlImage customized_dpl_img;
-        protected global::System.Web.UI.HtmlControls.HtmlIframe help_url;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl help_url;
         protected global::System.Web.UI.WebControls.Label register_serial_number;
         protected global::System.Web.UI.WebControls.Label Label1;
         protected global::System.Web.UI.UpdatePanel UpdatePanel1;
@@ -208,9 +208,7 @@ namespace BelsaLor
                 using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity WHERE Caption like '%(COM%'"))
                 {
                     string[] portnames = System.IO.Ports.SerialPort.GetPortNames();
-                    // ToList runs the WMI query once; the Select that reads each Caption is
-                    // enumerated again for every port name below.
-                    var ports = searcher.Get().Cast<ManagementBaseObject>().ToList().Select(p => p["Caption"].ToString());
+                    var ports = PortCaptions(searcher);
 
                     // Builds entries like "COM5 - <caption>". The closing parenthesis in the
                     // search keeps COM1 from matching a (COM10) caption. When no caption matches,
