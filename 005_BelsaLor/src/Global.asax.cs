@@ -85,7 +85,7 @@ namespace BelsaLor
             g_profile_data_address = new string[0], g_read_radio_profile_name = new string[0];
         public static int g_profile_data_index, g_reserve_profile_data_index;
         public static string g_profile_selected_data_id = "", g_profile_data_save_address = "", g_save_read_radio_path = "";
-        public static string g_open_file_name = "", g_open_file_path = "", g_open_profile_name = "", g_open_profile_path = "",
+        public static string g_open_file_name, g_open_file_path = "", g_open_profile_name = "", g_open_profile_path = "",
             g_save_file_name = "", g_save_file_path = "";
         public static bool[] g_chek_read_password, g_read_radio_chek_password = new bool[100];
 

@@ -1,0 +1,127 @@
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Net;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace WebTests
+{
+    [CollectionDefinition("web")] public class WebCollection : ICollectionFixture<WebApp> { }
+
+    [Collection("web")]
+    public class PageTests
+    {
+        readonly WebApp app;
+        public PageTests(WebApp app) { this.app = app; }
+
+        static JObject Channel(int number, string name) => JObject.FromObject(new
+        {
+            ch_on_number = number, ch_name = name, ch_rx_frequency = 1, ch_tx_frequency = 1, ch_rx_switch_bandwidth = 0, ch_tx_switch_bandwidth = 0,
+            ch_tx_subtone = 0, ch_rx_subtone = 0, ch_tx_repeater_power = false, ch_enable_user_customized_vp = 0, ch_pre_defined_vp = 0, ch_busy_lock = 0,
+            ch_led_color = 0, ch_scramble = 0, ch_user_text = "", ch_scan_on_off = false, ch_repeater_on_off = false, ch_dynamic_talkaround_scan = false
+        });
+
+        void OneFrequencyAndChannels(params string[] names)
+        {
+            app.Call("GetRfFrequencyJson", new[] { new { rf_frequency = "462.5625", rf_bandwidth = 0, rf_powerlevel = 0, rf_compander = 0 } });
+            app.Call("GetChannelsNameJson", new JArray());
+            for (int i = 0; i < names.Length; i++) app.Call("GetAddNewChannelJson", new[] { Channel(i + 1, names[i]) });
+        }
+
+        [Fact]
+        public void RadioPage_ShowsItsMenusInTheLanguageSavedInUserInfo()
+        {
+            Assert.Contains("Radio Information", app.Get("Radio.aspx"));
+            using (var db = new SQLiteConnection("Data Source=" + Path.Combine(WebApp.Src, "Database/mywebcps.db")))
+            {
+                db.Open();
+                new SQLiteCommand("update user_info set Language = 'es-ES'", db).ExecuteNonQuery();
+                try { Assert.Contains("Información de la radio", app.Get("Radio.aspx")); }
+                finally { new SQLiteCommand("update user_info set Language = 'en-US'", db).ExecuteNonQuery(); }
+            }
+        }
+
+        [Fact]
+        public void Channel_AddedRenamedAndScanned_ShowsInTheListsAndHandouts()
+        {
+            OneFrequencyAndChannels("Dock");
+            var channels = (JArray)app.Call("Send_Channels");
+            channels[0]["ch_name"] = "Gate";
+            app.Call("GetChannelsNameJson", channels);
+            app.Call("GetScanListJson", new[] { new { scan_list_member_channel_number = 0 } });
+
+            Assert.Equal("Gate", (string)app.Call("Send_ChannelNameList")[0]["ch_name"]);
+            Assert.Equal("Gate", (string)app.Call("Send_Scan_List_Member_Channel")[0]["scan_list_member_channel_name"]);
+            Assert.Contains("Gate", app.Get("Handout.aspx"));
+            Assert.Contains("Gate", app.Get("DetailHandout.aspx"));
+        }
+
+        [Fact]
+        public void ChannelTable_WithAFrequencyIndexOutOfRange_IsRefusedAndKept()
+        {
+            OneFrequencyAndChannels("Dock");
+            var channels = (JArray)app.Call("Send_Channels");
+            channels[0]["ch_name"] = "Gate";
+            channels[0]["ch_rx_frequency"] = 5;
+            Assert.Throws<WebException>(() => app.Call("GetChannelsNameJson", channels));
+            Assert.Equal("Dock", (string)app.Call("Send_ChannelNameList")[0]["ch_name"]);
+        }
+
+        [Fact]
+        public void Profile_SavesListsRenamesReopensSavesAsAndDeletes()
+        {
+            app.Get("Radio.aspx");
+            Assert.Equal("Success", (string)app.Call("SendMakeNewProfile", new[] { new { model_name = "CLR PLUS", model_type = "Model", model_id = "New_Model_2" } }));
+            Assert.Equal("NoExists", (string)app.Call("SendSaveAs", new[] { new { save_file_name = "Shop", save_file_path = WebApp.Profiles } })[0]["save_as_status"]);
+            Assert.Contains("Shop", app.Call("Send_AllProfiles").Select(p => (string)p["profile_name"]));
+
+            app.Call("GetAndLoadDbJson", new[] { new { id = "profile_list_1" } });
+            Assert.Equal("success", (string)app.Call("UpdateProfileName", new[] { new { profile_name = "Front" } })[0]["update_profile_name_data_status"]);
+            Assert.True(File.Exists(Path.Combine(WebApp.Profiles, "Front.cpg")));
+            Assert.Equal("fail", (string)app.Call("UpdateProfileName", new[] { new { profile_name = "../Outside" } })[0]["update_profile_name_data_status"]);
+
+            app.Call("SendSaveAs", new[] { new { save_file_name = "Back.cpg", save_file_path = WebApp.Profiles } });
+            Assert.Equal("Exists", (string)app.Call("SendSaveAs", new[] { new { save_file_name = "Back", save_file_path = WebApp.Profiles } })[0]["save_as_status"]);
+            Assert.Equal("Success", (string)app.Call("SendDeleteProfile"));
+            Assert.False(File.Exists(Path.Combine(WebApp.Profiles, "Back.cpg")));
+            Assert.Equal("Fail", (string)app.Call("SendDeleteProfile"));
+            string page = app.Get("Radio.aspx");
+            Assert.Contains(">Front<", page);
+            Assert.DoesNotContain(">Back<", page);
+        }
+
+        [Fact]
+        public void OpenFileCheck_WithNoFileChosen_AnswersNoFileName()
+        {
+            Assert.Equal("NoFileName", (string)app.Call("CheckOpenFileExists"));
+        }
+
+        [Fact]
+        public void UploadedWav_AttachesToTheChannelAndIsRemoved()
+        {
+            OneFrequencyAndChannels("Dock");
+            var wav = new MemoryStream();
+            using (var w = new BinaryWriter(wav))
+            {
+                w.Write("RIFF".ToCharArray()); w.Write(36 + 8000); w.Write("WAVEfmt ".ToCharArray()); w.Write(16); w.Write((short)1); w.Write((short)1);
+                w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16); w.Write("data".ToCharArray()); w.Write(8000);
+                for (int i = 0; i < 4000; i++) w.Write((short)(8000 * System.Math.Sin(i / 5.0)));
+            }
+            var file = new { channelNumber = "0", contentType = "audio/wav", contentAsBase64String = System.Convert.ToBase64String(wav.ToArray()), fileName = "dock.wav", channelName = "Dock" };
+            Assert.Equal("SUCCESS", (string)app.Call("UploadFile", file));
+            Assert.True((bool)app.Call("Send_Channels")[0]["ch_using_import_voice_file_data"]);
+            Assert.Equal("Success", (string)app.Call("RemoveVoiceData", file));
+            Assert.False((bool)app.Call("Send_Channels")[0]["ch_using_import_voice_file_data"]);
+        }
+
+        [Fact]
+        public void LicenceKey_IsRefused_SoOnlyEightChannelsAreListed()
+        {
+            Assert.Contains("modalRegister", app.Get("Radio.aspx"));
+            Assert.Equal("fail", (string)app.Call("GetLicenseKeyJson", new[] { new { license_key = "0000-0000-0000" } }));
+            OneFrequencyAndChannels("1", "2", "3", "4", "5", "6", "7", "8", "9");
+            Assert.Equal(8, app.Call("Send_Channels").Count());
+        }
+    }
+}

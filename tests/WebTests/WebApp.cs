@@ -1,0 +1,49 @@
+// Starts the web app under the host stand-in on a fresh database and calls its pages and page methods over HTTP.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+
+namespace WebTests
+{
+    public sealed class WebApp : IDisposable
+    {
+        public static readonly string Src = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../005_BelsaLor/src"));
+        /// <summary>The profile folder as the page's path box shows it.</summary>
+        public static readonly string Profiles = Src + @"\data\user\LOCAL";
+        const string Url = "http://127.0.0.1:8091/";
+        readonly Process host;
+
+        public WebApp()
+        {
+            File.Delete(Path.Combine(Src, "Database/mywebcps.db"));
+            if (Directory.Exists(Path.Combine(Src, "data"))) Directory.Delete(Path.Combine(Src, "data"), true);
+            host = Process.Start(new ProcessStartInfo("mono", "\"" + Src + "/bin/WebHost.exe\" \"" + Src + "\" 8091") { UseShellExecute = false });
+            for (int i = 0; ; i++)
+            {
+                try { Get("Radio.aspx"); return; }
+                catch (WebException) when (i < 60) { Thread.Sleep(500); }
+            }
+        }
+
+        public string Get(string page)
+        {
+            using (var client = new WebClient { Encoding = System.Text.Encoding.UTF8 }) return client.DownloadString(Url + page);
+        }
+
+        /// <summary>Calls Radio.aspx's page method as the page's PageMethods proxy does and returns its "d" value.</summary>
+        public JToken Call(string method, object products = null)
+        {
+            using (var client = new WebClient { Encoding = System.Text.Encoding.UTF8 })
+            {
+                client.Headers[HttpRequestHeader.ContentType] = "application/json; charset=utf-8";
+                string body = products == null ? "{}" : new JObject { ["Products"] = JToken.FromObject(products) }.ToString();
+                return JObject.Parse(client.UploadString(Url + "Radio.aspx/" + method, body))["d"];
+            }
+        }
+
+        public void Dispose() { host.Kill(); host.WaitForExit(); }
+    }
+}
