@@ -73,10 +73,14 @@ namespace WebTests
         {
             app.Get("Radio.aspx");
             Assert.Equal("Success", (string)app.Call("SendMakeNewProfile", new[] { new { model_name = "CLR PLUS", model_type = "Model", model_id = "New_Model_2" } }));
+            OneFrequencyAndChannels("Dock");
             Assert.Equal("NoExists", (string)app.Call("SendSaveAs", new[] { new { save_file_name = "Shop", save_file_path = WebApp.Profiles } })[0]["save_as_status"]);
             Assert.Contains("Shop", app.Call("Send_AllProfiles").Select(p => (string)p["profile_name"]));
 
+            app.Call("GetChannelsNameJson", new JArray());
+            Assert.Equal("", (string)app.Call("Send_ChannelNameList")[0]["ch_name"]);
             app.Call("GetAndLoadDbJson", new[] { new { id = "profile_list_1" } });
+            Assert.Equal("Dock", (string)app.Call("Send_ChannelNameList")[0]["ch_name"]);
             Assert.Equal("success", (string)app.Call("UpdateProfileName", new[] { new { profile_name = "Front" } })[0]["update_profile_name_data_status"]);
             Assert.True(File.Exists(Path.Combine(WebApp.Profiles, "Front.cpg")));
             Assert.Equal("fail", (string)app.Call("UpdateProfileName", new[] { new { profile_name = "../Outside" } })[0]["update_profile_name_data_status"]);
@@ -109,6 +113,7 @@ namespace WebTests
                 for (int i = 0; i < 4000; i++) w.Write((short)(8000 * System.Math.Sin(i / 5.0)));
             }
             var file = new { channelNumber = "0", contentType = "audio/wav", contentAsBase64String = System.Convert.ToBase64String(wav.ToArray()), fileName = "dock.wav", channelName = "Dock" };
+            Assert.Equal("Fail", (string)app.Call("UploadFile", new { file.channelNumber, file.contentType, file.contentAsBase64String, fileName = "", file.channelName }));
             Assert.Equal("SUCCESS", (string)app.Call("UploadFile", file));
             Assert.True((bool)app.Call("Send_Channels")[0]["ch_using_import_voice_file_data"]);
             Assert.Equal("Success", (string)app.Call("RemoveVoiceData", file));
