@@ -3,6 +3,7 @@
 using System;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
 using System.Web;
 
 namespace BelsaLor
@@ -36,7 +37,7 @@ namespace BelsaLor
         public static int[] g_priority_scan_channel = new int[3], g_used_scan_list_number = new int[3], g_scan_list_part_1 = new int[3], g_scan_list_part_2 = new int[3];
 
         // Channels, 16 slots
-        public static string[] g_channel_name = new string[16], g_user_customized_vp_text = new string[16], g_import_voice_file_name = new string[16];
+        public static string[] g_channel_name = new string[16], g_user_customized_vp_text = Enumerable.Repeat("", 16).ToArray(), g_import_voice_file_name = Enumerable.Repeat("", 16).ToArray();
         public static bool[] g_channel_on_off = new bool[16], g_disable_channel = new bool[16], g_dynamic_talkaround = new bool[16],
             g_receive_only = new bool[16], g_repeater_enable = new bool[16], g_repeater_power_level = new bool[16],
             g_talkaround_power_level = new bool[16], g_scan_ch_on = new bool[16], g_using_import_voice_file = new bool[16],
@@ -71,7 +72,9 @@ namespace BelsaLor
 
         // Whole radio image as saved in a profile file, and the model reference images a new profile starts from
         public static byte[] g_radio_data = new byte[0x102030];
+        // (blank; the model definition at 304 tells the models apart by bit 0 of its byte 6, which Check_Model_Definition reads).
         public static byte[] g_clr_ref = new byte[0x2030], g_clr_plus_ref = new byte[0x2030];
+        static Global() { g_clr_plus_ref[304 + 6] = 0x01; }
 
         // Write buffers
         public static byte[] write_radio_model_definition = new byte[32], write_radio_wide_setting_parameter_data_1 = new byte[32],
@@ -87,7 +90,7 @@ namespace BelsaLor
         public static string g_profile_selected_data_id = "", g_profile_data_save_address = "", g_save_read_radio_path = "";
         public static string g_open_file_name, g_open_file_path = "", g_open_profile_name = "", g_open_profile_path = "",
             g_save_file_name = "", g_save_file_path = "";
-        public static bool[] g_chek_read_password, g_read_radio_chek_password = new bool[100];
+        public static bool[] g_chek_read_password = new bool[100], g_read_radio_chek_password = new bool[100];
 
         // Creates Database/mywebcps.db from Database/schema.sql on the first start.
         protected void Application_Start(object sender, EventArgs e)

@@ -638,8 +638,8 @@ namespace BelsaLor
         /// <summary>
         /// Picks a port the same way as CheckSerialPort but goes through serial.searchFastPort, and
         /// waits one second after preparing an auto-detected port before calling checkSerialNumber.
-        /// It does not record selected_comport. For a manual choice it passes the whole entry text,
-        /// not just its first token, to searchFastPort.
+        /// It does not record selected_comport. For a manual choice it passes the entry's first
+        /// token, the port name, to searchFastPort, as CheckSerialPort does.
         /// </summary>
         protected bool CheckFastSerialPort(string comport)
         {
@@ -742,7 +742,7 @@ namespace BelsaLor
             else
             {
                 // The result here comes from prepareSerialPort alone.
-                serial.searchFastPort(comport);
+                serial.searchFastPort(comport.Split(' ')[0]);
                 ret = serial.prepareSerialPort();
             }
             return ret;

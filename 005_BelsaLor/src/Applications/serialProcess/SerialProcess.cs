@@ -89,11 +89,12 @@ namespace BelsaLor.Applications.serialProcess
             return Exchange(0, Request((byte)'w', new byte[] { high, low, (byte)data.Length }, data));
         }
 
-        // Writes the 32 bytes of data that start at offset.
+        // Writes the 32 bytes for radio address `offset` from a profile image, which holds radio
+        // address n at n + 48 (as SendReadRadio stores block 256 at 304).
         public int Send_WriteEepromForSection(byte high, byte low, byte[] data, int offset)
         {
             byte[] section = new byte[32];
-            Array.Copy(data, offset, section, 0, 32);
+            Array.Copy(data, offset + 48, section, 0, 32);
             return Send_WriteEeprom(high, low, section);
         }
 
@@ -115,8 +116,8 @@ namespace BelsaLor.Applications.serialProcess
             return Exchange(0, Request((byte)'d', new byte[] { (byte)prompt, (byte)(data.Length >> 8), (byte)data.Length }, data));
         }
 
-        // Reads 0xFF bytes of audio of a prompt file from block offset * 0xFF.
-        public int Send_ReadVoicePromt(byte file, byte offset) { return Exchange(0xFF, (byte)'v', file, offset); }
+        // Reads block `offset` (256 bytes; block 0 is the file's header) of prompt file 0x63 + prompt.
+        public int Send_ReadVoicePromt(byte file, byte offset) { return Exchange(256, (byte)'v', file, offset); }
 
         public byte[] GetReceiveData() { return receiveData; }
         public byte[] GetReceiveDataVp() { return receiveData; }
