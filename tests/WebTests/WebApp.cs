@@ -20,12 +20,20 @@ namespace WebTests
         {
             File.Delete(Path.Combine(Src, "Database/mywebcps.db"));
             if (Directory.Exists(Path.Combine(Src, "data"))) Directory.Delete(Path.Combine(Src, "data"), true);
-            host = Process.Start(new ProcessStartInfo("mono", "\"" + Src + "/bin/WebHost.exe\" \"" + Src + "\" 8091") { UseShellExecute = false });
+            host = Process.Start(Mono(Src + "/bin/WebHost.exe", Src, "8091"));
             for (int i = 0; ; i++)
             {
                 try { Get("Radio.aspx"); return; }
                 catch (WebException) when (i < 60) { Thread.Sleep(500); }
             }
+        }
+
+        /// <summary>Runs a program of the web app under Mono with the stand-in radio's native mappings, as the README starts it.</summary>
+        public static ProcessStartInfo Mono(params string[] args)
+        {
+            var start = new ProcessStartInfo("mono", "\"" + string.Join("\" \"", args) + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_CONFIG"] = Path.GetFullPath(Path.Combine(Src, "../../stubs/Radio/mono.config"));
+            return start;
         }
 
         public string Get(string page)

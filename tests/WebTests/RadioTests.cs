@@ -1,0 +1,83 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace WebTests
+{
+    /// <summary>Reads and writes the stand-in radio on its own pseudo-terminal through the page methods.</summary>
+    [Collection("web")]
+    public class RadioTests : IDisposable
+    {
+        readonly WebApp app;
+        readonly Process radio;
+        readonly string port = "/tmp/radio-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        public RadioTests(WebApp app)
+        {
+            this.app = app;
+            radio = Process.Start(WebApp.Mono(WebApp.Src + "/bin/RadioStandIn.exe", port));
+            radio.StandardOutput.ReadLine();
+        }
+
+        public void Dispose()
+        {
+            radio.Kill();
+            Process.Start("pkill", "-f link=" + port).WaitForExit();
+        }
+
+        object Port(string name) => new[] { new { comport_name = name + " - " } };
+
+        void NewProfile(string model)
+        {
+            app.Call("SendMakeNewProfile", new[] { new { model_name = model, model_type = "Model", model_id = "New_Model_2" } });
+            app.Call("GetRfFrequencyJson", new[] { "462.5625", "467.7125" }.Select(f => new { rf_frequency = f, rf_bandwidth = 0, rf_powerlevel = 0, rf_compander = 0 }));
+        }
+
+        void OneChannel(string name, int frequency, string promptText)
+        {
+            var channels = new JArray(JObject.FromObject(new
+            {
+                ch_name = name, ch_user_vp = 1, ch_user_text = promptText, ch_rx_frequency = frequency, ch_tx_frequency = frequency, ch_rx_switch_bandwidth = 0,
+                ch_tx_switch_bandwidth = 0, ch_rx_subtone = 0, ch_tx_subtone = 0, ch_pre_defined_vp = 0, ch_busy_lock = 0, ch_led_color = 0, ch_scramble = 0,
+                ch_scan_on_off = false, ch_repeater_on_off = false, ch_dynamic_talkaround_scan = false, ch_tx_repeater_power = false, ch_disable_on = false,
+                ch_previous_ch_name = name, ch_using_import_voice_file_data = false
+            }));
+            app.Call("GetChannelsNameJson", channels);
+        }
+
+        [Fact]
+        public void ChannelWrittenToTheRadio_ReadsBackWithItsNameFrequencyAndSpokenPrompt()
+        {
+            NewProfile("CLR PLUS");
+            OneChannel("Dock", 1, "Hello");
+            Assert.Equal("Success", (string)app.Call("SendWriteRadio", Port(port)));
+
+            OneChannel("Other", 0, "");
+            Assert.Equal("Success", (string)app.Call("SendReadRadio", Port(port))[0]["read_radio_status"]);
+            var channel = app.Call("Send_Channels")[0];
+            Assert.Equal("Dock", (string)channel["ch_name"]);
+            Assert.Equal(1, (int)channel["ch_rx_frequency"]);
+            Assert.Equal("Hello", (string)channel["ch_user_text"]);
+        }
+
+        [Fact]
+        public void ProfileOfAnotherModel_IsNotWritten()
+        {
+            NewProfile("CLR446");
+            OneChannel("Dock", 1, "");
+            Assert.Equal("NotMatchModel", (string)app.Call("SendWriteRadio", Port(port)));
+        }
+
+        [Fact]
+        public void PortWithNoRadio_FailsToReadAndWrite()
+        {
+            NewProfile("CLR PLUS");
+            Assert.Equal("Fail", (string)app.Call("SendReadRadio", Port("/tmp/no-radio"))[0]["read_radio_status"]);
+            Assert.Equal("Fail", (string)app.Call("SendWriteRadio", Port("/tmp/no-radio")));
+        }
+    }
+}
