@@ -72,7 +72,8 @@ namespace BelsaLor
 
         // Whole radio image as saved in a profile file, and the model reference images a new profile starts from
         public static byte[] g_radio_data = new byte[0x102030];
-        // (blank; the model definition at 304 tells the models apart by bit 0 of its byte 6, which Check_Model_Definition reads).
+        // The reference images are blank but for the model: Check_Model_Definition reads bit 0 of byte 6 of the
+        // model definition at 304, set for CLR PLUS.
         public static byte[] g_clr_ref = new byte[0x2030], g_clr_plus_ref = new byte[0x2030];
         static Global() { g_clr_plus_ref[304 + 6] = 0x01; }
 
