@@ -19,7 +19,10 @@ namespace WebTests
         public RadioTests(WebApp app)
         {
             this.app = app;
-            radio = Process.Start(WebApp.Mono(WebApp.Src + "/bin/RadioStandIn.exe", port));
+            // Its output is piped here, so socat, which it starts, does not hold the runner's output open.
+            var start = WebApp.Mono(WebApp.Src + "/bin/RadioStandIn.exe", port);
+            start.RedirectStandardOutput = true;
+            radio = Process.Start(start);
             radio.StandardOutput.ReadLine();
         }
 

@@ -31,7 +31,7 @@ namespace WebTests
         /// <summary>Runs a program of the web app under Mono with the stand-in radio's native mappings, as the README starts it.</summary>
         public static ProcessStartInfo Mono(params string[] args)
         {
-            var start = new ProcessStartInfo("mono", "\"" + string.Join("\" \"", args) + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            var start = new ProcessStartInfo("mono", "\"" + string.Join("\" \"", args) + "\"") { UseShellExecute = false };
             start.EnvironmentVariables["MONO_CONFIG"] = Path.GetFullPath(Path.Combine(Src, "../../stubs/Radio/mono.config"));
             return start;
         }
