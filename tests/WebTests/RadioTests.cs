@@ -76,6 +76,14 @@ namespace WebTests
         }
 
         [Fact]
+        public void PasswordChecks_FindNoPasswordOnTheRadio_AndFailWithNoPort()
+        {
+            Assert.Equal("no_password", (string)app.Call("CheckRadioBeforeRead", Port(port)));
+            Assert.Equal("no_password", (string)app.Call("CheckRadioBeforeWrite", Port(port)));
+            Assert.Equal("fail_serial", (string)app.Call("CheckRadioBeforeRead", Port("/tmp/no-radio")));
+        }
+
+        [Fact]
         public void PortWithNoRadio_FailsToReadAndWrite()
         {
             NewProfile("CLR PLUS");
