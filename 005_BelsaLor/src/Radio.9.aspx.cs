@@ -536,7 +536,8 @@ namespace BelsaLor
         }
         /// <summary>
         /// Device captions of the serial ports from WMI; where WMI is missing (Mono) there are none,
-        /// and the port list holds the bare names from SerialPort.GetPortNames.
+        /// and the port list holds the bare names from SerialPort.GetPortNames. ToList runs the WMI
+        /// query once; the Select that reads each Caption is enumerated again for every port name.
         /// </summary>
         static IEnumerable<string> PortCaptions(ManagementObjectSearcher searcher)
         {

@@ -56,6 +56,8 @@ public static class RadioStandIn
 
     static byte[] Text(string text) { return Encoding.ASCII.GetBytes(text.PadRight(16, '\0').Substring(0, 16)); }
 
+    static int PromptText(int number) { return PromptTextAddress + (number - 1) * PromptTextLength; }
+
     static List<byte> Prompt(int number) { return prompts[number] ?? (prompts[number] = new List<byte>()); }
 
     static void Answer(string serialNumber)
@@ -88,7 +90,7 @@ public static class RadioStandIn
                     int number = Next();
                     Prompt(number).Clear();
                     headers[number] = null;
-                    for (int n = 0; n < PromptTextLength; n++) image[PromptTextAddress + (number - 1) * PromptTextLength + n] = 0xFF;
+                    for (int n = 0; n < PromptTextLength; n++) image[PromptText(number) + n] = 0xFF;
                     Reply();
                     break;
                 }
@@ -96,7 +98,7 @@ public static class RadioStandIn
                 {
                     int number = Next();
                     byte[] text = Next(PromptTextLength);
-                    text.CopyTo(image, PromptTextAddress + (number - 1) * PromptTextLength);
+                    text.CopyTo(image, PromptText(number));
                     text.CopyTo(headers[number] = new byte[256], 16);
                     Reply();
                     break;
@@ -113,8 +115,9 @@ public static class RadioStandIn
                     // Prompt files are numbered 0x63 + prompt; block 0 is the header, block k audio from (k - 1) * 256.
                     int number = (Next() - 0x63) & 0xFF, block = Next(), start = (block - 1) * 256;
                     List<byte> prompt = Prompt(number);
-                    byte[] data = block == 0 && headers[number] != null ? headers[number] : new byte[256];
-                    for (int n = 0; data != headers[number] && n < data.Length; n++) data[n] = block > 0 && start + n < prompt.Count ? prompt[start + n] : (byte)0xFF;
+                    byte[] data = new byte[256];
+                    if (block == 0 && headers[number] != null) data = headers[number];
+                    else for (int n = 0; n < data.Length; n++) data[n] = block > 0 && start + n < prompt.Count ? prompt[start + n] : (byte)0xFF;
                     Reply(data);
                     break;
                 }
