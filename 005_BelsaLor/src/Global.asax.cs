@@ -30,14 +30,16 @@ namespace BelsaLor
         public static string g_accessory_sidetone_value = "off", g_battery_save_value = "off", g_enable_restore_factory_default = "off",
             g_keypad_tone_value = "off", g_roger_beep_tone_value = "off", g_talk_permit_tone_value = "off";
         public static string g_pl_code_124_value = "0.0", g_pl_code_125_value = "0.0", g_pl_code_126_value = "0.0", g_pl_code_127_value = "0.0",
-            g_pl_code_128_value = "0.0", g_pl_code_129_value = "0.0", g_pl_code_214_value = "0.0", g_pl_code_215_value = "0.0",
-            g_pl_code_216_value = "0.0", g_pl_code_217_value = "0.0", g_pl_code_218_value = "0.0", g_pl_code_219_value = "0.0";
+            g_pl_code_128_value = "0.0", g_pl_code_129_value = "0.0";
+        // DPL codes 214-219 in octal, as Radio.2 reads and writes them.
+        public static string g_pl_code_214_value = "0", g_pl_code_215_value = "0",
+            g_pl_code_216_value = "0", g_pl_code_217_value = "0", g_pl_code_218_value = "0", g_pl_code_219_value = "0";
         public static int g_escalate_call_channel, g_escalate_call_timer, g_escalate_call_tone, g_used_frequency_number;
         public static string g_escalate_call_channel_name = "";
         public static int[] g_priority_scan_channel = new int[3], g_used_scan_list_number = new int[3], g_scan_list_part_1 = new int[3], g_scan_list_part_2 = new int[3];
 
         // Channels, 16 slots
-        public static string[] g_channel_name = new string[16], g_user_customized_vp_text = Enumerable.Repeat("", 16).ToArray(), g_import_voice_file_name = Enumerable.Repeat("", 16).ToArray();
+        public static string[] g_channel_name = Enumerable.Repeat("", 16).ToArray(), g_user_customized_vp_text = Enumerable.Repeat("", 16).ToArray(), g_import_voice_file_name = Enumerable.Repeat("", 16).ToArray();
         public static bool[] g_channel_on_off = new bool[16], g_disable_channel = new bool[16], g_dynamic_talkaround = new bool[16],
             g_receive_only = new bool[16], g_repeater_enable = new bool[16], g_repeater_power_level = new bool[16],
             g_talkaround_power_level = new bool[16], g_scan_ch_on = new bool[16], g_using_import_voice_file = new bool[16],
@@ -48,8 +50,8 @@ namespace BelsaLor
             g_scan_list = new int[16], g_used_rx_channel_index = new int[16], g_used_tx_channel_index = new int[16],
             g_import_voice_file_data_length = new int[16];
 
-        // RF frequency table, 99 entries
-        public static string[] g_rf_frequency = new string[99];
+        // RF frequency table, 99 entries, unused ones in the form Radio.2 reads from a blank image
+        public static string[] g_rf_frequency = Enumerable.Repeat("0.000000", 99).ToArray();
         public static bool[] g_entire_frequency_table_on = new bool[99];
         public static int[] g_companding_enable = new int[99], g_selectable_bandwidth = new int[99], g_selectable_power_level = new int[99];
 

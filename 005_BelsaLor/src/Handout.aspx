@@ -6,8 +6,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:Literal runat="server" Text="<%$ Resources:globalres, serial_number %>" />: <asp:Label ID="serial_number" runat="server" /><br />
-        <asp:Literal runat="server" Text="<%$ Resources:globalres, model %>" />: <asp:Label ID="radio_model" runat="server" /><br />
+        <asp:Label ID="serial_number" runat="server" /><br />
+        <asp:Label ID="radio_model" runat="server" /><br />
         <asp:Literal runat="server" Text="<%$ Resources:globalres, menu_item_1 %>" />: <asp:Label ID="menu_item_1" runat="server" /><br />
         <asp:Literal runat="server" Text="<%$ Resources:globalres, menu_item_2 %>" />: <asp:Label ID="menu_item_2" runat="server" /><br />
         <asp:Literal runat="server" Text="<%$ Resources:globalres, menu_item_3 %>" />: <asp:Label ID="menu_item_3" runat="server" /><br />

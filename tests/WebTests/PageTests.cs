@@ -1,7 +1,7 @@
-using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -30,16 +30,21 @@ namespace WebTests
         }
 
         [Fact]
-        public void RadioPage_ShowsItsMenusInTheLanguageSavedInUserInfo()
+        public void RadioPage_ShowsItsMenusInTheLanguageSavedInUserInfo_AndKeepsTheHelpPaneSetting()
         {
             Assert.Contains("Radio Information", app.Get("Radio.aspx"));
-            using (var db = new SQLiteConnection("Data Source=" + Path.Combine(WebApp.Src, "Database/mywebcps.db")))
+            WebApp.SaveLanguage("es-ES");
+            try
             {
-                db.Open();
-                new SQLiteCommand("update user_info set Language = 'es-ES'", db).ExecuteNonQuery();
-                try { Assert.Contains("Información de la radio", app.Get("Radio.aspx")); }
-                finally { new SQLiteCommand("update user_info set Language = 'en-US'", db).ExecuteNonQuery(); }
+                string page = app.Get("Radio.aspx");
+                Assert.Contains("Información de la radio", page);
+                Assert.Contains("<option value=\"Puerto COM de detección automática\">", page);
+                Assert.Contains(">Registrar<", page);
+                Assert.Equal("Success", (string)app.Call("ChangeHelpPaneSetting", new[] { new { help_pane_option = true } }));
+                Assert.Equal("YES", WebApp.UserInfo("HelpPane"));
+                Assert.Equal("es-ES", WebApp.UserInfo("Language"));
             }
+            finally { WebApp.SaveLanguage("en-US"); }
         }
 
         [Fact]
@@ -53,7 +58,10 @@ namespace WebTests
 
             Assert.Equal("Gate", (string)app.Call("Send_ChannelNameList")[0]["ch_name"]);
             Assert.Equal("Gate", (string)app.Call("Send_Scan_List_Member_Channel")[0]["scan_list_member_channel_name"]);
-            Assert.Contains("Gate", app.Get("Handout.aspx"));
+            string handout = app.Get("Handout.aspx");
+            Assert.Contains("Gate", handout);
+            Assert.Single(Regex.Matches(handout, "Serial Number:"));
+            Assert.Single(Regex.Matches(handout, "Model:"));
             Assert.Contains("Gate", app.Get("DetailHandout.aspx"));
         }
 
@@ -93,6 +101,15 @@ namespace WebTests
             string page = app.Get("Radio.aspx");
             Assert.Contains(">Front<", page);
             Assert.DoesNotContain(">Back<", page);
+        }
+
+        [Fact]
+        public void Profile_SavedAsRightAfterAStart_IsWritten()
+        {
+            app.Dispose();
+            app.Start();
+            Assert.Equal("NoExists", (string)app.Call("SendSaveAs", new[] { new { save_file_name = "Fresh", save_file_path = WebApp.Profiles } })[0]["save_as_status"]);
+            Assert.True(File.Exists(Path.Combine(WebApp.Profiles, "Fresh.cpg")));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 // Starts the web app under the host stand-in on a fresh database and calls its pages and page methods over HTTP.
 using System;
+using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -14,9 +15,12 @@ namespace WebTests
         /// <summary>The profile folder as the page's path box shows it.</summary>
         public static readonly string Profiles = Src + @"\data\user\LOCAL";
         const string Url = "http://127.0.0.1:8091/";
-        readonly Process host;
+        Process host;
 
-        public WebApp()
+        public WebApp() { Start(); }
+
+        /// <summary>Starts the host on a fresh database and profile folder and waits for its page.</summary>
+        public void Start()
         {
             File.Delete(Path.Combine(Src, "Database/mywebcps.db"));
             if (Directory.Exists(Path.Combine(Src, "data"))) Directory.Delete(Path.Combine(Src, "data"), true);
@@ -49,6 +53,27 @@ namespace WebTests
                 client.Headers[HttpRequestHeader.ContentType] = "application/json; charset=utf-8";
                 string body = products == null ? "{}" : new JObject { ["Products"] = JToken.FromObject(products) }.ToString();
                 return JObject.Parse(client.UploadString(Url + "Radio.aspx/" + method, body))["d"];
+            }
+        }
+
+        /// <summary>Saves the page's language in user_info, as a start with that language saved has it.</summary>
+        public static void SaveLanguage(string language)
+        {
+            using (var db = new SQLiteConnection("Data Source=" + Path.Combine(Src, "Database/mywebcps.db")))
+            using (var command = new SQLiteCommand("update user_info set Language = @language", db))
+            {
+                db.Open();
+                command.Parameters.AddWithValue("@language", language);
+                command.ExecuteNonQuery();
+            }
+        }
+
+        public static string UserInfo(string column)
+        {
+            using (var db = new SQLiteConnection("Data Source=" + Path.Combine(Src, "Database/mywebcps.db")))
+            {
+                db.Open();
+                return (string)new SQLiteCommand("select " + column + " from user_info", db).ExecuteScalar();
             }
         }
 

@@ -33,6 +33,8 @@ namespace BelsaLor.Applications.basepage
             // existing cultures.
             if (!String.IsNullOrEmpty(oldLang))
             {
+                // The page's port list, register link and voice selection read the language from Global.
+                Global.g_base_language = oldLang;
                 try
                 {
                     System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(oldLang);
