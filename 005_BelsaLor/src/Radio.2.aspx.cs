@@ -510,7 +510,7 @@ namespace BelsaLor
             // The frequency is a 24-bit value stored low byte first in bytes 2-4 and divided by
             // 16000. Example: 0x64, 0xE3, 0x6C give 7136100, shown as "446.006250".
             temp = Convert.ToInt32(eeprom_data[packet_size + 2] | (eeprom_data[packet_size + 3] << 8) | (eeprom_data[packet_size + 4] << 16));
-            double dTemp = Convert.ToSingle(temp) / 16000f;
+            double dTemp = temp / 16000d;
 
             Global.g_rf_frequency[freq_num] = dTemp.ToString("0.000000", CultureInfo.CreateSpecificCulture("en-US"));
 

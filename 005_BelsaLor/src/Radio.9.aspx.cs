@@ -535,14 +535,18 @@ namespace BelsaLor
             return RefreshComports;
         }
         /// <summary>
-        /// Device captions of the serial ports from WMI; where WMI is missing (Mono) there are none,
-        /// and the port list holds the bare names from SerialPort.GetPortNames. ToList runs the WMI
-        /// query once; the Select that reads each Caption is enumerated again for every port name.
+        /// Device captions of the serial ports from WMI; where WMI is missing (Mono) each USB serial
+        /// device that SerialPort.GetPortNames lists (/dev/ttyUSB*) gets the caption WMI gives such a
+        /// device, "USB Serial Port (<name>)", so auto-detect tries it. ToList runs the WMI query
+        /// once; the Select that reads each Caption is enumerated again for every port name.
         /// </summary>
         static IEnumerable<string> PortCaptions(ManagementObjectSearcher searcher)
         {
             try { return searcher.Get().Cast<ManagementBaseObject>().ToList().Select(p => p["Caption"].ToString()); }
-            catch (NotImplementedException) { return new string[0]; }
+            catch (NotImplementedException)
+            {
+                return SerialPort.GetPortNames().Where(n => n.StartsWith("/dev/ttyUSB")).Select(n => "USB Serial Port (" + n + ")").ToList();
+            }
         }
         [WebMethod]
         public static string ChangeHelpPaneSetting(object Products)

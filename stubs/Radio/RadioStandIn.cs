@@ -13,7 +13,7 @@ using System.Threading;
 public static class RadioStandIn
 {
     const byte ACK = 0x06, NAK = 0x15;
-    const int PromptTextAddress = 2768, PromptTextLength = 18;
+    const int PromptTextAddress = 2768, PromptTextLength = 18, CodeplugVersionAddress = 288 + 0x1A, FirmwareVersionAddress = 320;
 
     static readonly byte[] image = new byte[0x10000];
     // Voice prompts by number (from 1): a 256-byte header with the prompt's text at 16, then its audio.
@@ -28,6 +28,10 @@ public static class RadioStandIn
         // at 0x10 (ten characters); bit 0 of its byte 6 set makes this a CLR PLUS.
         image[256 + 6] = 0x01;
         Encoding.ASCII.GetBytes(serialNumber.PadRight(10).Substring(0, 10)).CopyTo(image, 256 + 0x10);
+        // Versions as five characters, read back as "NNN.NN": the codeplug's at 0x1A of the block at
+        // 288, the firmware's at the start of the block at 320.
+        Encoding.ASCII.GetBytes("R0102").CopyTo(image, CodeplugVersionAddress);
+        Encoding.ASCII.GetBytes("R0100").CopyTo(image, FirmwareVersionAddress);
         // The radio's own end is linked outside /dev, so the app's port list shows only the link.
         string end = Path.Combine(Path.GetTempPath(), Path.GetFileName(link) + ".radio");
         var socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + link + " pty,raw,echo=0,link=" + end) { UseShellExecute = false });
@@ -56,6 +60,8 @@ public static class RadioStandIn
 
     static byte[] Text(string text) { return Encoding.ASCII.GetBytes(text.PadRight(16, '\0').Substring(0, 16)); }
 
+    static string Version(int address) { return Encoding.ASCII.GetString(image, address, 3) + "." + Encoding.ASCII.GetString(image, address + 3, 2); }
+
     static int PromptText(int number) { return PromptTextAddress + (number - 1) * PromptTextLength; }
 
     static List<byte> Prompt(int number) { return prompts[number] ?? (prompts[number] = new List<byte>()); }
@@ -68,7 +74,8 @@ public static class RadioStandIn
             case 'R': case 'W': case 'Z': case 'B': Reply(); break;
             case 'h': Next(); Reply(); break;
             case 'S': Reply(Text(serialNumber)); break;
-            case 'F': case 'C': Reply(Text("1.00")); break;
+            case 'F': Reply(Text(Version(FirmwareVersionAddress))); break;
+            case 'C': Reply(Text(Version(CodeplugVersionAddress))); break;
             case 'P': Reply(Text("")); break;
             case 'r':
                 {

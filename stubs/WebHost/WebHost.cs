@@ -4,6 +4,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Threading;
 using System.Web;
 using System.Web.Hosting;
 
@@ -28,8 +29,12 @@ public class WebHost : MarshalByRefObject
         while (true)
         {
             HttpListenerContext context = listener.GetContext();
-            try { HttpRuntime.ProcessRequest(new ListenerWorkerRequest(context)); }
-            catch (Exception e) { Console.Error.WriteLine(e); context.Response.Abort(); }
+            // Each request on its own thread, so a progress poll is answered while a radio read runs.
+            new Thread(() =>
+            {
+                try { HttpRuntime.ProcessRequest(new ListenerWorkerRequest(context)); }
+                catch (Exception e) { Console.Error.WriteLine(e); context.Response.Abort(); }
+            }) { IsBackground = true }.Start();
         }
     }
 

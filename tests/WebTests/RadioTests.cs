@@ -3,18 +3,19 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace WebTests
 {
-    /// <summary>Reads and writes the stand-in radio on its own pseudo-terminal through the page methods.</summary>
+    /// <summary>Reads and writes the stand-in radio on its own pseudo-terminal, linked as a USB serial port, through the page methods.</summary>
     [Collection("web")]
     public class RadioTests : IDisposable
     {
         readonly WebApp app;
         readonly Process radio;
-        readonly string port = "/tmp/radio-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        readonly string port = "/dev/ttyUSB" + Guid.NewGuid().ToString("N").Substring(0, 8);
 
         public RadioTests(WebApp app)
         {
@@ -28,7 +29,7 @@ namespace WebTests
 
         public void Dispose()
         {
-            radio.Kill();
+            if (!radio.HasExited) radio.Kill();
             Process.Start("pkill", "-f link=" + port).WaitForExit();
         }
 
@@ -37,7 +38,7 @@ namespace WebTests
         void NewProfile(string model)
         {
             app.Call("SendMakeNewProfile", new[] { new { model_name = model, model_type = "Model", model_id = "New_Model_2" } });
-            app.Call("GetRfFrequencyJson", new[] { "462.5625", "467.7125" }.Select(f => new { rf_frequency = f, rf_bandwidth = 0, rf_powerlevel = 0, rf_compander = 0 }));
+            app.Call("GetRfFrequencyJson", new[] { "462.5875", "467.7125" }.Select(f => new { rf_frequency = f, rf_bandwidth = 0, rf_powerlevel = 0, rf_compander = 0 }));
         }
 
         void OneChannel(string name, int frequency, string promptText)
@@ -65,6 +66,44 @@ namespace WebTests
             Assert.Equal("Dock", (string)channel["ch_name"]);
             Assert.Equal(1, (int)channel["ch_rx_frequency"]);
             Assert.Equal("Hello", (string)channel["ch_user_text"]);
+            Assert.Equal("462.587500", (string)app.Call("Send_RfFrequencyList")[0]["rf_frequency"]);
+
+            NewProfile("CLR PLUS");
+            app.Call("GetReadRadioJson", new[] { new { id = "STANDIN001" } });
+            Assert.Equal("Dock", (string)app.Call("Send_ChannelNameList")[0]["ch_name"]);
+            var versions = app.Call("Send_SetData")[0];
+            Assert.Equal("R01.00", (string)versions["set_firmware_version"]);
+            Assert.Equal("R01.02", (string)versions["set_codeplug_version"]);
+        }
+
+        [Fact]
+        public void AutoDetect_InTheSavedLanguage_FindsTheRadioOnItsUsbPort()
+        {
+            WebApp.SaveLanguage("es-ES");
+            try
+            {
+                app.Get("Radio.aspx");
+                var autoDetect = new[] { new { comport_name = "Puerto COM de detección automática" } };
+                Assert.Equal("no_password", (string)app.Call("CheckRadioBeforeRead", autoDetect));
+                NewProfile("CLR PLUS");
+                Assert.Equal("Success", (string)app.Call("SendReadRadio", autoDetect)[0]["read_radio_status"]);
+            }
+            finally { WebApp.SaveLanguage("en-US"); app.Get("Radio.aspx"); }
+        }
+
+        [Fact]
+        public void ProgressPoll_WhileAReadWaitsOnASilentRadio_IsAnsweredAtOnce()
+        {
+            // With the stand-in gone, its pseudo-terminal stays open and nothing answers.
+            radio.Kill();
+            radio.WaitForExit();
+            var read = Task.Run(() => app.Call("SendReadRadio", Port(port)));
+            Thread.Sleep(500);
+            var watch = Stopwatch.StartNew();
+            Assert.InRange((int)app.Call("UpdateProgress_Tick"), 0, 100);
+            Assert.InRange(watch.ElapsedMilliseconds, 0, 1000);
+            Assert.False(read.IsCompleted);
+            Assert.Equal("Fail", (string)read.Result[0]["read_radio_status"]);
         }
 
         [Fact]
