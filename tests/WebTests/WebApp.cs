@@ -56,13 +56,19 @@ namespace WebTests
             }
         }
 
+        static SQLiteConnection Database()
+        {
+            var db = new SQLiteConnection("Data Source=" + Path.Combine(Src, "Database/mywebcps.db"));
+            db.Open();
+            return db;
+        }
+
         /// <summary>Saves the page's language in user_info, as a start with that language saved has it.</summary>
         public static void SaveLanguage(string language)
         {
-            using (var db = new SQLiteConnection("Data Source=" + Path.Combine(Src, "Database/mywebcps.db")))
+            using (var db = Database())
             using (var command = new SQLiteCommand("update user_info set Language = @language", db))
             {
-                db.Open();
                 command.Parameters.AddWithValue("@language", language);
                 command.ExecuteNonQuery();
             }
@@ -70,11 +76,7 @@ namespace WebTests
 
         public static string UserInfo(string column)
         {
-            using (var db = new SQLiteConnection("Data Source=" + Path.Combine(Src, "Database/mywebcps.db")))
-            {
-                db.Open();
-                return (string)new SQLiteCommand("select " + column + " from user_info", db).ExecuteScalar();
-            }
+            using (var db = Database()) return (string)new SQLiteCommand("select " + column + " from user_info", db).ExecuteScalar();
         }
 
         public void Dispose() { host.Kill(); host.WaitForExit(); }
