@@ -200,13 +200,13 @@ namespace Pritatro.CommonTool.ResourceManager
                             // 6.Add >= a string resource{key(langID),value}
 
                             //get all the resource objects 
-                            ResourceReader resourceReader = new ResourceReader(filename);
-                            foreach (DictionaryEntry entry in resourceReader) {
-                                // When two files share a language and key, the file read later in
-                                // search order wins.
-                                strLangRes[entry.Key.ToString().Trim()] = entry.Value;
+                            using (ResourceReader resourceReader = new ResourceReader(filename)) {
+                                foreach (DictionaryEntry entry in resourceReader) {
+                                    // When two files share a language and key, the file read later in
+                                    // search order wins.
+                                    strLangRes[entry.Key.ToString().Trim()] = entry.Value;
+                                }
                             }
-                            resourceReader.Close();
                         }
 
                     }

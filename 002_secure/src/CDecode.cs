@@ -236,9 +236,13 @@ namespace secure
                 }
             }
             #region Handle Exception
-            //if one of the defined exceptions are thrown, just rethrow that need not be handled here
+            //if one of the defined exceptions are thrown, close the files and rethrow it
             catch (CSecureException ex)
             {
+                if (fileIn != null)
+                {
+                    fileIn.Close();
+                }
                 throw ex;
             }
             //any other exception is caught in 1 catch-all
@@ -396,9 +400,17 @@ namespace secure
                 fileOut.Close();
             }
             #region Handle Exception
-            //if one of the defined exceptions are thrown, just rethrow that need not be handled here
+            //if one of the defined exceptions are thrown, close the files and rethrow it
             catch (CSecureException ex)
             {
+                if (fileIn != null)
+                {
+                    fileIn.Close();
+                }
+                if (fileOut != null)
+                {
+                    fileOut.Close();
+                }
                 throw ex;
             }
             //any other exception is caught in 1 catch-all
@@ -550,9 +562,13 @@ namespace secure
                 fileIn.Close();
             }
             #region Handle Exception
-            //if one of the defined exceptions are thrown, just rethrow that need not be handled here
+            //if one of the defined exceptions are thrown, close the files and rethrow it
             catch (CSecureException ex)
             {
+                if (fileIn != null)
+                {
+                    fileIn.Close();
+                }
                 throw ex;
             }
             //any other exception is caught in 1 catch-all
@@ -700,9 +716,13 @@ namespace secure
                 fileOut.Close();
             }
             #region Handle Exception
-            //if one of the defined exceptions are thrown, just rethrow that need not be handled here
+            //if one of the defined exceptions are thrown, close the files and rethrow it
             catch (CSecureException ex)
             {
+                if (fileOut != null)
+                {
+                    fileOut.Close();
+                }
                 throw ex;
             }
             //any other exception is caught in 1 catch-all
@@ -730,7 +750,7 @@ namespace secure
             try
             {
                 //guard for null params
-                if (memoryStreamIn == null
+                if (memoryStreamIn == null || memoryStreamOut == null
                     || cryptoService == null
                     || key == null || IV == null)
                 {
@@ -1127,9 +1147,13 @@ namespace secure
                 fileIn.Close();
             }
             #region Handle Exception
-            //if one of the defined exceptions are thrown, just rethrow that need not be handled here
+            //if one of the defined exceptions are thrown, close the files and rethrow it
             catch (CSecureException ex)
             {
+                if (fileIn != null)
+                {
+                    fileIn.Close();
+                }
                 throw ex;
             }
             //any other exception is caught in 1 catch-all
