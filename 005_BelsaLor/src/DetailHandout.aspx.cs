@@ -597,11 +597,15 @@ namespace BelsaLor
                 }
             }
 
-            // Rows after the header show entries 0 to freqCount-2 in order. The table therefore
-            // lists the used frequencies only when they sit together at the start of the array.
-            // For example, with entries 0, 1 and 2 used, row 3 shows g_rf_frequency[2].
-            for (int k = 0; k < freqCount; k++)
+            // Rows after the header show the used entries among the first 90 in order, each under
+            // its own 1-based index k, the number channel rows refer to; unused entries are
+            // skipped. For example, with entries 0 and 2 used, rows show indexes 1 and 3.
+            for (int k = 0; k <= 90; k++)
             {
+                if (k > 0 && Global.g_rf_frequency[k - 1] == "0.000000")
+                {
+                    continue;
+                }
                 TableRow m_row = new TableRow();
                 m_row.ID = "Row_" + k;
                 if (k == 0)
@@ -967,8 +971,8 @@ namespace BelsaLor
             // frequency-table index, as a count of switched-off slots and as a displayed channel
             // number. k is the number of rows per block.
             int i = 0, j = 0, k = 0;
-            // Compact list of the slot indices whose g_channel_on_off entry is true, in ascending
-            // order. Positions past the number of enabled slots keep their default of 0.
+            // Slot index of each column position whose g_channel_on_off entry is true; every
+            // column shows its own slot. Positions of switched-off slots keep their default of 0.
             UInt16[] rxChannelIndexList = new UInt16[16];
             // Add escalate call
             if (Global.g_escalate_call_channel == 0)
@@ -1033,13 +1037,13 @@ namespace BelsaLor
             // Found by ID like the other tables; the ChannelsTable control must be present, or
             // adding rows throws.
             Table m_table = FindControlRecursive(this.Page, "ChannelsTable") as Table;
-            // Compacts the enabled slots. With all 16 switched on, rxChannelIndexList[x] equals x
-            // for every x. With slot 1 off, the list starts 0, 2, 3 and its last position stays 0.
+            // Each switched-on slot x is read at position x, so a column keeps its own channel
+            // when an earlier slot is switched off.
             for (int x = 0; x < 16; x++)
             {
                 if (Global.g_channel_on_off[x] == true)
                 {
-                    rxChannelIndexList[i] = (ushort)x;
+                    rxChannelIndexList[x] = (ushort)x;
                     ++i;
                 }
             }
@@ -1088,9 +1092,7 @@ namespace BelsaLor
                 else if (l == 1)
                 {
                     // Name row. Per-channel values are read through rxChannelIndexList at the
-                    // column's slot position, n - 1. That position holds slot n - 1 itself as long
-                    // as every earlier slot is switched on, for example when slots 0 to 3 are all
-                    // on.
+                    // column's slot position, n - 1, which holds slot n - 1 itself.
                     for (int n = 0; n < 5; n++)
                     {
                         TableCell m_cell = new TableCell();
@@ -2771,7 +2773,7 @@ namespace BelsaLor
                                     {
                                         m_label.CssClass = "table_head_custom_font";
                                         // The customized prompt text for slots 8 to 11 is read
-                                        // from g_user_customized_vp_text at the same compact-list
+                                        // from g_user_customized_vp_text at the same list
                                         // position.
                                         if (Global.g_enable_user_customized_vp[rxChannelIndexList[n + 7]] == 1)
                                         {

@@ -1545,9 +1545,8 @@ namespace BelsaLor
                         TextBox tb = new TextBox();
                         Label lb_str = new Label();
 
-                        // In this block the receive heading row adds only its label cell, so it
-                        // has one cell rather than five; the other three blocks pad this row with
-                        // four empty cells.
+                        // As in the other three blocks, the receive heading row has its label
+                        // cell and four empty padding cells.
                         if (i == 0)
                         {
                             if (k >= ch_count)
@@ -1556,8 +1555,8 @@ namespace BelsaLor
                             lb_str.CssClass = "table_head_custom_font subtitleblue";
                             lb_str.Text = Resources.globalres.receive;
                             tc.Controls.Add(lb_str);
-                            tr.Cells.Add(tc);
                         }
+                        tr.Cells.Add(tc);
                     }
                 }
 
@@ -1660,12 +1659,12 @@ namespace BelsaLor
                                 break;
 
                             // Like the receive heading above, the transmit heading in this block
-                            // gets only its label cell, with no empty padding cells.
+                            // gets its label cell and four empty padding cells.
                             lb_str.CssClass = "table_head_custom_font subtitleblue";
                             lb_str.Text = Resources.globalres.transmit;
                             tc.Controls.Add(lb_str);
-                            tr.Cells.Add(tc);
                         }
+                        tr.Cells.Add(tc);
                     }
                 }
 

@@ -897,8 +897,8 @@ namespace BelsaLor
                             // 0x10000 + 0x100 + 0xFEFF). The file must therefore be at least
                             // 0x102030 bytes long whenever that channel's name is blank.
                             byte[] writeVoicedata = new byte[0xFF00];
-                            // count255_2 is not reset per chunk, so it totals the 0xFF bytes of
-                            // every chunk seen so far for this channel.
+                            // count255_2 is reset per chunk, so it counts the 0xFF bytes of that
+                            // chunk alone.
                             int count255_2 = 0;
 
                             for (int l = 0; l < 0xFF00; l++)
@@ -917,6 +917,7 @@ namespace BelsaLor
                                     radio.write_data_buffer[k] = writeVoicedata[k + l];
                                 }
 
+                                count255_2 = 0;
                                 for (int m = 0; m < 256; m++)
                                 {
                                     if (radio.write_data_buffer[m] == 0xFF)
@@ -925,11 +926,9 @@ namespace BelsaLor
                                     }
                                 }
 
-                                // Sending stops at the first chunk that brings the running total
-                                // of 0xFF bytes above 255, and that chunk is not sent. A first
-                                // chunk with 200 such bytes is sent; a second with 60 brings the
-                                // total to 260 and ends the loop. A chunk made entirely of 0xFF
-                                // bytes reaches 256 on its own.
+                                // Sending stops at the first chunk made entirely of 0xFF bytes
+                                // (256 of them), and that chunk is not sent. Chunks with 200 and
+                                // then 60 such bytes are both sent.
                                 if (count255_2 > 255) break;
 
                                 count = 0;

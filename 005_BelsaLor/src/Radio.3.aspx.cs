@@ -63,7 +63,8 @@ namespace BelsaLor
                 buf -= 0x7f;
                 buf *= 14;
                 buf /= 10;
-                new_data[i] = (byte)(buf + 0x7f);
+                // Saturates instead of wrapping; 0xFE at the top, since 0xFF marks blank audio.
+                new_data[i] = (byte)Math.Max(0x00, Math.Min(0xFE, buf + 0x7f));
 
             }
 
@@ -87,7 +88,8 @@ namespace BelsaLor
                 buf -= 0x7f;
                 buf *= 14;
                 buf /= 10;
-                new_data[i] = (byte)(buf + 0x7f);
+                // Saturates instead of wrapping; 0xFE at the top, since 0xFF marks blank audio.
+                new_data[i] = (byte)Math.Max(0x00, Math.Min(0xFE, buf + 0x7f));
             }
 
             import_voice_prompt_data = new_data;
@@ -254,10 +256,11 @@ namespace BelsaLor
             //BitsPerSample;
             this.BitsPerSample = this.m_binReader.ReadUInt16();  //8,16bit
 
-            //ExtraParamSize
-            if (fmtChunkSize == 18)
+            //ExtraParamSize, then the rest of a longer (extensible) format chunk
+            if (fmtChunkSize >= 18)
             {
                 this.extraPamSize = this.m_binReader.ReadUInt16();
+                this.m_binReader.ReadBytes((int)fmtChunkSize - 18);
             }
 
             if (sampleRate > 8000)
@@ -528,53 +531,61 @@ namespace BelsaLor
             this.m_fStream = m_fInfo.OpenRead();
             this.m_binReader = new BinaryReader(m_fStream);
 
-            // START READING THE DATA
-            // READ 4 BYTES, SHOULD BE "RIFF"
-            this.chunkID = new byte[4];
-            this.format = new byte[4];
-
-            this.chunkID = this.m_binReader.ReadBytes(4);
-
-            string str = Encoding.ASCII.GetString(chunkID, 0, 4);
-
-            if (str != "RIFF")
+            // The file is closed on every path, also when a short or malformed file makes a read throw.
+            try
             {
-                m_fStream.Close();
-                return "NOT_RIFF";
+                // START READING THE DATA
+                // READ 4 BYTES, SHOULD BE "RIFF"
+                this.chunkID = new byte[4];
+                this.format = new byte[4];
 
+                this.chunkID = this.m_binReader.ReadBytes(4);
+
+                string str = Encoding.ASCII.GetString(chunkID, 0, 4);
+
+                if (str != "RIFF")
+                {
+                    m_fStream.Close();
+                    return "NOT_RIFF";
+
+                }
+
+                // READ NEXT 4 BYTES, CHUNK SIZE
+                this.chunkSize = this.m_binReader.ReadUInt32();
+
+                // READ 4 BYTES, SHOULD BE "WAVE"
+                this.format = this.m_binReader.ReadBytes(4);
+
+                str = Encoding.ASCII.GetString(format, 0, 4);
+                if (str != "WAVE")
+                {
+                    m_fStream.Close();
+                    return "NOT_WAVE";
+                }
+
+
+                // READ THE 'FMT ' CHUNK
+                if (this.ReadFmt() == false)
+                {
+                    m_fStream.Close();
+                    return "NOT_FORMAT";
+                }
+
+                // READ THE 'DATA' CHUNK
+                if (this.CovertWavData() == false)
+                {
+                    m_fStream.Close();
+                    return "NOT_BIT";
+                }
+
+                this.m_fStream.Close();
+
+                return "SUCCESS";
             }
-
-            // READ NEXT 4 BYTES, CHUNK SIZE
-            this.chunkSize = this.m_binReader.ReadUInt32();
-
-            // READ 4 BYTES, SHOULD BE "WAVE"
-            this.format = this.m_binReader.ReadBytes(4);
-
-            str = Encoding.ASCII.GetString(format, 0, 4);
-            if (str != "WAVE")
+            finally
             {
-                m_fStream.Close();
-                return "NOT_WAVE";
+                this.m_fStream.Close();
             }
-
-
-            // READ THE 'FMT ' CHUNK
-            if (this.ReadFmt() == false)
-            {
-                m_fStream.Close();
-                return "NOT_FORMAT";
-            }
-
-            // READ THE 'DATA' CHUNK
-            if (this.CovertWavData() == false)
-            {
-                m_fStream.Close();
-                return "NOT_BIT";
-            }
-
-            this.m_fStream.Close();
-
-            return "SUCCESS";
         }
         private bool CovertWavData()
         {
@@ -828,7 +839,7 @@ namespace BelsaLor
                     Global.g_profile_data_address[i + 1] = profile_address;
 
                     profile_list_data = profile_list_data + "<div class ='profile-value'>" +
-                    "<a href = \"javascript:void(0);\" id = \"profile_list_" + cnt + "\"  onclick = \"openProfileList(this)\" >" + profile_name + "</a>" +
+                    "<a href = \"javascript:void(0);\" id = \"profile_list_" + cnt + "\"  onclick = \"openProfileList(this)\" >" + HttpUtility.HtmlEncode(profile_name) + "</a>" +
                     "</div>";
 
                     myprofilesul.InnerHtml = profile_list_data;
@@ -886,7 +897,7 @@ namespace BelsaLor
                     Global.g_read_radio_profile_name[i + 1] = profile_id;
 
                     read_radio_list_data = read_radio_list_data + "<div class ='profile-value'>" +
-                    "<a href = \"javascript:void(0);\" id = \"" + profile_id + "\"  onclick = \"openReadRadioList(this)\" >" + profile_id + "</a>" +
+                    "<a href = \"javascript:void(0);\" id = \"" + HttpUtility.HtmlEncode(profile_id) + "\"  onclick = \"openReadRadioList(this)\" >" + HttpUtility.HtmlEncode(profile_id) + "</a>" +
                     "</div>";
 
                     read_radio_ul.InnerHtml = read_radio_list_data;

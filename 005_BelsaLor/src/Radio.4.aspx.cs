@@ -617,8 +617,8 @@ namespace BelsaLor
                     if (Global.g_channel_name[i] != tmp_cur_Channel)
                     {
                         // Finds the voice data slot that holds the old name. If no slot matches,
-                        // Import_Voice_File_Channel_Name_Line keeps its value from an earlier
-                        // channel in this call, which is 0 if no earlier channel matched.
+                        // the channel keeps its own voice data, slot i.
+                        Import_Voice_File_Channel_Name_Line = i;
                         for (int j = 0; j < 16; j++)
                         {
                             if (Global.g_import_voice_file_name[j] == tmp_cur_Channel)

@@ -37,7 +37,28 @@ namespace BelsaLor
             {
                 Global.g_channel_on_off[channel_number] = true;
             }
-            
+
+            //2019.09.03 CLP UPDATE
+            // The escalate call channel's name is taken before the names are rewritten, so the
+            // lookup after the loop finds where that channel went.
+            if (Global.g_escalate_call_channel != 0)
+            {
+                Global.g_escalate_call_channel_name = Global.g_channel_name[Global.g_escalate_call_channel - 1];
+            }
+
+            // Voice file names and data as they were before any slot is rewritten, so a channel
+            // that moves finds its data even where an earlier channel has taken its old slot.
+            string[] tmp_import_voice_file_name = (string[])Global.g_import_voice_file_name.Clone();
+            string[][] tmp_import_voice_file_data_before =
+            {
+                (string[])Global.g_import_voice_file_data_1.Clone(), (string[])Global.g_import_voice_file_data_2.Clone(), (string[])Global.g_import_voice_file_data_3.Clone(),
+                (string[])Global.g_import_voice_file_data_4.Clone(), (string[])Global.g_import_voice_file_data_5.Clone(), (string[])Global.g_import_voice_file_data_6.Clone(),
+                (string[])Global.g_import_voice_file_data_7.Clone(), (string[])Global.g_import_voice_file_data_8.Clone(), (string[])Global.g_import_voice_file_data_9.Clone(),
+                (string[])Global.g_import_voice_file_data_10.Clone(), (string[])Global.g_import_voice_file_data_11.Clone(), (string[])Global.g_import_voice_file_data_12.Clone(),
+                (string[])Global.g_import_voice_file_data_13.Clone(), (string[])Global.g_import_voice_file_data_14.Clone(), (string[])Global.g_import_voice_file_data_15.Clone(),
+                (string[])Global.g_import_voice_file_data_16.Clone()
+            };
+
             for (int channel_number = 0; channel_number < 16; channel_number++)
             {
                 if (Global.g_channel_on_off[channel_number] == true)
@@ -75,9 +96,11 @@ namespace BelsaLor
                     //Save selection File data first.
                     tmp_ch_previous_ch_name = (string)ja[json_length]["ch_previous_ch_name"];
 
+                    // With no voice file under the previous name, the slot keeps its own data.
+                    tmp_import_voice_file_data_array_num = channel_number;
                     for (int voice_file_number = 0; voice_file_number < 16; voice_file_number++)
                     {
-                        if (Global.g_import_voice_file_name[voice_file_number] == tmp_ch_previous_ch_name)
+                        if (tmp_import_voice_file_name[voice_file_number] == tmp_ch_previous_ch_name)
                         {
                             tmp_import_voice_file_data_array_num = voice_file_number;
                             break;
@@ -88,67 +111,67 @@ namespace BelsaLor
                     {
                         if(tmp_import_voice_file_data_array_num == 0)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_1[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[0][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 1)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_2[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[1][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 2)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_3[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[2][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 3)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_4[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[3][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 4)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_5[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[4][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 5)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_6[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[5][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 6)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_7[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[6][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 7)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_8[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[7][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 8)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_9[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[8][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 9)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_10[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[9][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 10)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_11[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[10][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 11)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_12[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[11][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 12)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_13[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[12][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 13)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_14[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[13][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 14)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_15[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[14][voice_data_number];
                         }
                         else if (tmp_import_voice_file_data_array_num == 15)
                         {
-                            tmp_import_voice_file_data[voice_data_number] = Global.g_import_voice_file_data_16[voice_data_number];
+                            tmp_import_voice_file_data[voice_data_number] = tmp_import_voice_file_data_before[15][voice_data_number];
                         }
                     }
                     //Save new channel name
@@ -309,12 +332,6 @@ namespace BelsaLor
                     Global.g_using_import_voice_file[channel_number] = false;
                 }
             }
-            //2019.09.03 CLP UPDATE
-            if (Global.g_escalate_call_channel != 0)
-            {
-                Global.g_escalate_call_channel_name = Global.g_channel_name[Global.g_escalate_call_channel - 1];
-            }
-
             if (Global.g_escalate_call_channel_name == "")
             {
                 Global.g_escalate_call_channel = 0;

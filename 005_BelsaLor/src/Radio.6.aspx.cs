@@ -66,7 +66,7 @@ namespace BelsaLor
             {
                 for (int Index = 0; Index < profile_list_length; Index++)
                 {
-                    if (Global.g_open_file_name == (Global.g_profile_data_name[Index] + ".cpg"))
+                    if (CpgIsOpenPath == Global.g_profile_data_address[Index] && Global.g_open_file_name == (Global.g_profile_data_name[Index] + ".cpg"))
                     {
                         FileExist_Check = false;
                         break;
@@ -91,6 +91,8 @@ namespace BelsaLor
 
                     Stream stream = fileinfo.OpenRead();
                     stream.Read(cpg_data, 0, FileLength);
+                    // Closed once read, before the sections are taken from cpg_data.
+                    stream.Close();
 
                     for (int i = 0; i < FileLength; i++)
                         Global.g_radio_data[i] = cpg_data[i];
@@ -253,7 +255,6 @@ namespace BelsaLor
                             address = address + 65280;
                         }
                     }
-                    stream.Close();
                     Global.g_click_read_radio = false;
 
 
@@ -311,7 +312,7 @@ namespace BelsaLor
                                 Global.g_profile_data_id[i + 1] = Id;
                             }
                         }
-                        string MyProfileDiv = "<div class ='profile-value'><a href = \"javascript:void(0);\" id=\"profile_list_" + (Global.g_profile_data_index).ToString() + "\"  onclick = \"openProfileList(this)\" >" + Global.g_open_profile_name + "</a></div>";
+                        string MyProfileDiv = "<div class ='profile-value'><a href = \"javascript:void(0);\" id=\"profile_list_" + (Global.g_profile_data_index).ToString() + "\"  onclick = \"openProfileList(this)\" >" + HttpUtility.HtmlEncode(Global.g_open_profile_name) + "</a></div>";
 
                         return MyProfileDiv;
                     }
@@ -1036,7 +1037,7 @@ namespace BelsaLor
                 save_as_status = "NoExists",
                 save_as_file_path = Global.g_save_file_path,
                 save_as_file_name = save_file_name,
-                save_as_div = "<div class ='profile-value'><a href = \"javascript:void(0);\" id = \"profile_list_" + Global.g_profile_data_index.ToString() + "\"  onclick = \"openProfileList(this)\" >" + Global.g_open_profile_name + "</a></div>",
+                save_as_div = "<div class ='profile-value'><a href = \"javascript:void(0);\" id = \"profile_list_" + Global.g_profile_data_index.ToString() + "\"  onclick = \"openProfileList(this)\" >" + HttpUtility.HtmlEncode(Global.g_open_profile_name) + "</a></div>",
                 profile_name_title = Global.g_open_profile_name
             });
 

@@ -148,7 +148,7 @@ namespace BelsaLor
                 save_as_status = "NoExists",
                 save_as_file_path = Global.g_save_file_path,
                 save_as_file_name = Global.g_save_file_name,
-                save_as_div = "<div class ='profile-value'><a href = \"javascript:void(0);\" id = \"profile_list_" + Global.g_profile_data_index + "\"  onclick = \"openProfileList(this)\" >" + Global.g_open_profile_name + "</a></div>",
+                save_as_div = "<div class ='profile-value'><a href = \"javascript:void(0);\" id = \"profile_list_" + Global.g_profile_data_index + "\"  onclick = \"openProfileList(this)\" >" + HttpUtility.HtmlEncode(Global.g_open_profile_name) + "</a></div>",
                 profile_name_title = Global.g_open_profile_name
             });
 
@@ -338,6 +338,7 @@ namespace BelsaLor
                 }
             }
 
+            readFailCount = 0;
             do // 비밀번호 조회
             {
                 checkvalue = radio.serial.Send_CheckPassword_String();

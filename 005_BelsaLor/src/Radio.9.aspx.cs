@@ -36,253 +36,260 @@ namespace BelsaLor
                 return "Fail";
             }
 
-            string savedPath = radio.Server.MapPath(".") + "\\" + baseFileName;
+            // The upload is kept outside the served folder while it is converted, and removed after.
+            string savedPath = Path.GetTempFileName();
             using (FileStream fileStream = new FileStream(savedPath, FileMode.Create))
             {
                 fileStream.Write(file_raw_data, 0, file_raw_data.Length);
                 fileStream.Close();
             }
 
-            int ch_index = Convert.ToInt32(channelNumber);
-            string converterSuccess = radio.ConvertWavFile(savedPath);
-
-            if(converterSuccess == "SUCCESS"){
-                Global.g_using_import_voice_file[ch_index] = true;
-                Global.g_import_voice_file_name[ch_index] = channelName;
-                Global.g_user_customized_vp_text[ch_index] = "";
-                
-                if (ch_index == 0)
-                {
-                    Global.g_import_voice_file_data_name_1 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_1[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_1[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 1)
-                {
-                    Global.g_import_voice_file_data_name_2 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_2[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_2[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 2)
-                {
-                    Global.g_import_voice_file_data_name_3 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_3[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_3[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 3)
-                {
-
-                    Global.g_import_voice_file_data_name_4 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_4[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_4[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 4)
-                {
-
-                    Global.g_import_voice_file_data_name_5 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_5[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_5[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 5)
-                {
-                    Global.g_import_voice_file_data_name_6 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_6[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_6[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 6)
-                {
-                    Global.g_import_voice_file_data_name_7 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_7[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_7[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 7)
-                {
-                    Global.g_import_voice_file_data_name_8 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_8[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_8[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 8)
-                {
-                    Global.g_import_voice_file_data_name_9 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_9[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_9[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 9)
-                {
-                    Global.g_import_voice_file_data_name_10 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_10[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_10[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 10)
-                {
-                    Global.g_import_voice_file_data_name_11 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_11[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_11[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 11)
-                {
-                    Global.g_import_voice_file_data_name_12 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_12[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_12[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 12)
-                {
-                    Global.g_import_voice_file_data_name_13 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_13[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_13[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 13)
-                {
-                    Global.g_import_voice_file_data_name_14 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_14[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_14[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 14)
-                {
-                    Global.g_import_voice_file_data_name_15 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_15[i] = "FF";
-                    }
-
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_15[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                else if (ch_index == 15)
-                {
-                    Global.g_import_voice_file_data_name_16 = Global.g_import_voice_file_name[ch_index];
-
-                    for (int i = 0; i < 0xff00; i++)
-                    {
-                        Global.g_import_voice_file_data_16[i] = "FF";
-                    }
-                    
-                    for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
-                    {
-                        Global.g_import_voice_file_data_16[i] = radio.import_voice_prompt_data[i].ToString("X2");
-                    }
-                }
-                File.Delete(savedPath);
-                return "SUCCESS";
-            }
-            else
+            try
             {
-                return converterSuccess;
+                int ch_index = Convert.ToInt32(channelNumber);
+                string converterSuccess = radio.ConvertWavFile(savedPath);
+
+                if(converterSuccess == "SUCCESS"){
+                    Global.g_using_import_voice_file[ch_index] = true;
+                    Global.g_import_voice_file_name[ch_index] = channelName;
+                    Global.g_user_customized_vp_text[ch_index] = "";
+                
+                    if (ch_index == 0)
+                    {
+                        Global.g_import_voice_file_data_name_1 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_1[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_1[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 1)
+                    {
+                        Global.g_import_voice_file_data_name_2 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_2[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_2[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 2)
+                    {
+                        Global.g_import_voice_file_data_name_3 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_3[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_3[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 3)
+                    {
+
+                        Global.g_import_voice_file_data_name_4 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_4[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_4[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 4)
+                    {
+
+                        Global.g_import_voice_file_data_name_5 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_5[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_5[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 5)
+                    {
+                        Global.g_import_voice_file_data_name_6 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_6[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_6[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 6)
+                    {
+                        Global.g_import_voice_file_data_name_7 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_7[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_7[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 7)
+                    {
+                        Global.g_import_voice_file_data_name_8 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_8[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_8[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 8)
+                    {
+                        Global.g_import_voice_file_data_name_9 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_9[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_9[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 9)
+                    {
+                        Global.g_import_voice_file_data_name_10 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_10[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_10[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 10)
+                    {
+                        Global.g_import_voice_file_data_name_11 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_11[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_11[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 11)
+                    {
+                        Global.g_import_voice_file_data_name_12 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_12[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_12[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 12)
+                    {
+                        Global.g_import_voice_file_data_name_13 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_13[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_13[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 13)
+                    {
+                        Global.g_import_voice_file_data_name_14 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_14[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_14[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 14)
+                    {
+                        Global.g_import_voice_file_data_name_15 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_15[i] = "FF";
+                        }
+
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_15[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    else if (ch_index == 15)
+                    {
+                        Global.g_import_voice_file_data_name_16 = Global.g_import_voice_file_name[ch_index];
+
+                        for (int i = 0; i < 0xff00; i++)
+                        {
+                            Global.g_import_voice_file_data_16[i] = "FF";
+                        }
+                    
+                        for (int i = 0; i < radio.import_voice_prompt_data.Length; i++)
+                        {
+                            Global.g_import_voice_file_data_16[i] = radio.import_voice_prompt_data[i].ToString("X2");
+                        }
+                    }
+                    return "SUCCESS";
+                }
+                else
+                {
+                    return converterSuccess;
+                }
+            }
+            finally
+            {
+                File.Delete(savedPath);
             }
 
         }

@@ -379,8 +379,9 @@ namespace BelsaLor
             /* Write Frequency Parameter Section Data into Save File at 0x03D0 */
             write_eeprom_address = 976;
             Set_Rf_Frequency_Parameter_Section_For_Write();
-            // Copies the 870 bytes of frequency data built by the preceding call.
-            for (int eeprom_address = 0; eeprom_address < 870; eeprom_address++)
+            // Copies the 864 bytes of frequency data built by the preceding call (27 blocks of 32,
+            // as written to the radio), ending at 1840 where the channel information starts.
+            for (int eeprom_address = 0; eeprom_address < 864; eeprom_address++)
             {
                 Global.g_radio_data[eeprom_address + write_eeprom_address] = Global.write_rf_frequency_parameter_eeprom_data[eeprom_address];
             }

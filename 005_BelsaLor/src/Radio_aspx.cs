@@ -429,10 +429,11 @@ namespace BelsaLor
             {
                 receiveByte = start_page.serial.Send_ReadChannelInformation(7, 0);
 
-                // Unlike the other retry loops, this one does not close the port when it gives up.
+                // Like the other retry loops, this one closes the port when it gives up.
                 if (tryReceiveCount > 4)
                 {
                     tryReceiveCount = 0;
+                    start_page.serial.closeSerialPort();
                     break;
                 }
 
@@ -1201,10 +1202,10 @@ namespace BelsaLor
                         settingParameterStartAddress += 256;
 
                         //보이스 프롬프트 읽어들이기 데이터 진행부.
-                        for (int j = 1; j < 255; j++)
+                        for (int j = 1; j < 256; j++)
                         {
 
-                            // Chunk offsets 1 to 254 follow the header. Progress is the file's
+                            // Chunk offsets 1 to 255 follow the header. Progress is the file's
                             // base plus the chunk number: chunk 10 of file 1 reports 8192 + 256 +
                             // 10 = 8458.
                             start_page.changeProgressPercent((read_progress_percent + j), 12288);
@@ -1350,7 +1351,7 @@ namespace BelsaLor
                                 // the hex array looks as if the empty chunks had been read.
                                 for (int k = 0; k < 256; k++)
                                 {
-                                    if ((read_voice_file_value_length + k) > 65277)
+                                    if ((read_voice_file_value_length + k) > 65279)
                                     {
                                         break;
                                     }
@@ -1631,8 +1632,8 @@ namespace BelsaLor
                         // The new entry is an anchor whose id and text are the serial number and
                         // whose click calls openReadRadioList. Only this single entry is returned,
                         // not the whole list.
-                        profile_list += "<div class ='profile-value'><a href = \"javascript:void(0);\" id=\"" + Global.g_serial_number
-                        + "\"  onclick = \"openReadRadioList(this)\" >" + Global.g_serial_number + "</a></div>";
+                        profile_list += "<div class ='profile-value'><a href = \"javascript:void(0);\" id=\"" + HttpUtility.HtmlEncode(Global.g_serial_number)
+                        + "\"  onclick = \"openReadRadioList(this)\" >" + HttpUtility.HtmlEncode(Global.g_serial_number) + "</a></div>";
 
 
                         // After the insert, the whole table is read back to rebuild the in-memory

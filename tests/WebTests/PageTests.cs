@@ -66,6 +66,18 @@ namespace WebTests
         }
 
         [Fact]
+        public void DetailHandout_ShowsEachChannelAndFrequencyUnderItsOwnNumber()
+        {
+            app.Call("GetRfFrequencyJson", new[] { "0.000000", "462.5625" }.Select(f => new { rf_frequency = f, rf_bandwidth = 0, rf_powerlevel = 0, rf_compander = 0 }));
+            app.Call("GetChannelsNameJson", new JArray());
+            app.Call("GetAddNewChannelJson", new[] { Channel(2, "Gate") });
+            string page = app.Get("DetailHandout.aspx");
+            Assert.Contains("<td><span class=\"table_head_custom_font\">Gate</span></td>", page);
+            Assert.Contains(">462.5625<", page);
+            Assert.DoesNotContain(">0.000000<", page);
+        }
+
+        [Fact]
         public void ChannelTable_WithAFrequencyIndexOutOfRange_IsRefusedAndKept()
         {
             OneFrequencyAndChannels("Dock");
@@ -93,6 +105,7 @@ namespace WebTests
             Assert.True(File.Exists(Path.Combine(WebApp.Profiles, "Front.cpg")));
             Assert.Equal("fail", (string)app.Call("UpdateProfileName", new[] { new { profile_name = "../Outside" } })[0]["update_profile_name_data_status"]);
 
+            app.Call("SendSaveAs", new[] { new { save_file_name = "R&D", save_file_path = WebApp.Profiles } });
             app.Call("SendSaveAs", new[] { new { save_file_name = "Back.cpg", save_file_path = WebApp.Profiles } });
             Assert.Equal("Exists", (string)app.Call("SendSaveAs", new[] { new { save_file_name = "Back", save_file_path = WebApp.Profiles } })[0]["save_as_status"]);
             Assert.Equal("Success", (string)app.Call("SendDeleteProfile"));
@@ -100,6 +113,7 @@ namespace WebTests
             Assert.Equal("Fail", (string)app.Call("SendDeleteProfile"));
             string page = app.Get("Radio.aspx");
             Assert.Contains(">Front<", page);
+            Assert.Contains(">R&amp;D<", page);
             Assert.DoesNotContain(">Back<", page);
         }
 
@@ -113,6 +127,51 @@ namespace WebTests
         }
 
         [Fact]
+        public void HelpPaneSetting_ThatTheDatabaseCannotTake_IsNotReportedSaved()
+        {
+            WebApp.Sql("alter table user_info rename to user_info_away");
+            try { Assert.Throws<WebException>(() => app.Call("ChangeHelpPaneSetting", new[] { new { help_pane_option = true } })); }
+            finally { WebApp.Sql("alter table user_info_away rename to user_info"); }
+        }
+
+        [Fact]
+        public void RenamedChannel_WithNoVoiceFileUnderItsOldName_KeepsItsOwnVoiceData()
+        {
+            OneFrequencyAndChannels("Mill", "Pier");
+            app.Call("UploadFile", WebApp.VoiceFile(0, "Mill", WebApp.Wav(4000, i => 8000 * System.Math.Sin(i / 5.0))));
+            byte[] pier = app.SavedVoices("RenameBefore")[1];
+            var channels = (JArray)app.Call("Send_Channels");
+            channels[1]["ch_name"] = "Quay";
+            app.Call("GetChannelsNameJson", channels);
+            Assert.Equal(pier, app.SavedVoices("RenameAfter")[1]);
+        }
+
+        [Fact]
+        public void ReorderedChannels_TakeTheirVoiceDataAndEscalateCallAlong()
+        {
+            OneFrequencyAndChannels("Kiln", "Weir");
+            app.Call("UploadFile", WebApp.VoiceFile(0, "Kiln", WebApp.Wav(4000, i => 8000 * System.Math.Sin(i / 5.0))));
+            app.Call("UploadFile", WebApp.VoiceFile(1, "Weir", WebApp.Wav(4000, i => 8000 * System.Math.Sin(i / 2.0))));
+            var settings = new JObject();
+            foreach (JProperty setting in app.Call("Send_SetData")[0]) settings[setting.Name.Substring(4)] = setting.Value;
+            settings["enable_restore_factory_default_value"] = settings["enable_restore_factory_default"];
+            settings["escalate_call_value"] = 2; settings["escalate_call_timer_value"] = 0; settings["escalate_call_tone_value"] = 0;
+            settings["escalate_call_channel_name_value"] = "Weir";
+            app.Call("GetRadioSetJson", new[] { settings });
+            byte[][] before = app.SavedVoices("OrderBefore");
+
+            var channels = (JArray)app.Call("Send_Channels");
+            var added = channels[0].DeepClone();
+            added["ch_name"] = added["ch_previous_ch_name"] = "Ford";
+            app.Call("GetChannelsJson", new JArray(channels[1], channels[0], added));
+            byte[][] after = app.SavedVoices("OrderAfter");
+            Assert.Equal(before[1], after[0]);
+            Assert.Equal(before[0], after[1]);
+            Assert.Equal(before[2], after[2]);
+            Assert.Equal(1, (int)app.Call("Send_EsaclateChannel")[0]["ch_escalate_call_channel"]);
+        }
+
+        [Fact]
         public void OpenFileCheck_WithNoFileChosen_AnswersNoFileName()
         {
             Assert.Equal("NoFileName", (string)app.Call("CheckOpenFileExists"));
@@ -122,19 +181,21 @@ namespace WebTests
         public void UploadedWav_AttachesToTheChannelAndIsRemoved()
         {
             OneFrequencyAndChannels("Dock");
-            var wav = new MemoryStream();
-            using (var w = new BinaryWriter(wav))
-            {
-                w.Write("RIFF".ToCharArray()); w.Write(36 + 8000); w.Write("WAVEfmt ".ToCharArray()); w.Write(16); w.Write((short)1); w.Write((short)1);
-                w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16); w.Write("data".ToCharArray()); w.Write(8000);
-                for (int i = 0; i < 4000; i++) w.Write((short)(8000 * System.Math.Sin(i / 5.0)));
-            }
-            var file = new { channelNumber = "0", contentType = "audio/wav", contentAsBase64String = System.Convert.ToBase64String(wav.ToArray()), fileName = "dock.wav", channelName = "Dock" };
-            Assert.Equal("Fail", (string)app.Call("UploadFile", new { file.channelNumber, file.contentType, file.contentAsBase64String, fileName = "", file.channelName }));
+            string wav = WebApp.Wav(4000, i => 8000 * System.Math.Sin(i / 5.0));
+            var file = WebApp.VoiceFile(0, "Dock", wav, "dock.wav");
+            Assert.Equal("Fail", (string)app.Call("UploadFile", WebApp.VoiceFile(0, "Dock", wav, "")));
             Assert.Equal("SUCCESS", (string)app.Call("UploadFile", file));
             Assert.True((bool)app.Call("Send_Channels")[0]["ch_using_import_voice_file_data"]);
             Assert.Equal("Success", (string)app.Call("RemoveVoiceData", file));
             Assert.False((bool)app.Call("Send_Channels")[0]["ch_using_import_voice_file_data"]);
+
+            // A file that is no WAV is refused and not left behind; one with a longer (extensible)
+            // format chunk is read; loud samples saturate instead of wrapping round.
+            Assert.Equal("NOT_RIFF", (string)app.Call("UploadFile", WebApp.VoiceFile(0, "Dock", System.Convert.ToBase64String(new byte[64]), "notes.txt")));
+            Assert.False(File.Exists(Path.Combine(WebApp.Src, "notes.txt")));
+            Assert.Equal("SUCCESS", (string)app.Call("UploadFile", WebApp.VoiceFile(0, "Dock", WebApp.Wav(4000, i => 8000 * System.Math.Sin(i / 5.0), 40))));
+            Assert.Equal("SUCCESS", (string)app.Call("UploadFile", WebApp.VoiceFile(0, "Dock", WebApp.Wav(512, i => 32000))));
+            Assert.Equal(0xFE, app.SavedVoices("Loud")[0][0]);
         }
 
         [Fact]

@@ -77,6 +77,40 @@ namespace WebTests
         }
 
         [Fact]
+        public void ImportedVoice_WrittenToTheRadio_ReadsBackToItsLastChunk()
+        {
+            NewProfile("CLR PLUS");
+            OneChannel("Dock", 1, "");
+            app.Call("UploadFile", WebApp.VoiceFile(0, "Dock", WebApp.Wav(65100, i => 8000 * Math.Sin(i / 5.0))));
+            byte[] written = app.SavedVoices("FullVoice")[0];
+            Assert.Equal("Success", (string)app.Call("SendWriteRadio", Port(port)));
+
+            app.Call("RemoveVoiceData", WebApp.VoiceFile(0, "Dock", ""));
+            Assert.Equal("Success", (string)app.Call("SendReadRadio", Port(port))[0]["read_radio_status"]);
+            Assert.Equal(written, app.SavedVoices("FullVoiceBack")[0]);
+        }
+
+        [Fact]
+        public void ProfileWrittenFromTheList_SendsStoredAudioWithScatteredFullBytes()
+        {
+            NewProfile("CLR PLUS");
+            OneChannel("Dock", 1, "");
+            app.SavedVoices("Scattered");
+            // The channel's stored audio: 2048 bytes with every eighth one 0xFF, then blank.
+            byte[] audio = Enumerable.Range(0, 65280).Select(n => (byte)(n >= 2048 || n % 8 == 0 ? 0xFF : 0x10)).ToArray();
+            string file = Path.Combine(WebApp.Profiles, "Scattered.cpg");
+            byte[] image = File.ReadAllBytes(file);
+            audio.CopyTo(image, 8240 + 256);
+            File.WriteAllBytes(file, image);
+            int slot = app.Call("Send_AllProfiles").Select(p => (string)p["profile_name"]).ToList().IndexOf("Scattered") + 1;
+            Assert.Equal("Success", (string)app.Call("SendWriteProfileListOnModal", new[] { new { id = "profile_modal_" + slot, comport = port + " - " } }));
+
+            app.Call("RemoveVoiceData", WebApp.VoiceFile(0, "Dock", ""));
+            Assert.Equal("Success", (string)app.Call("SendReadRadio", Port(port))[0]["read_radio_status"]);
+            Assert.Equal(audio, app.SavedVoices("ScatteredBack")[0]);
+        }
+
+        [Fact]
         public void AutoDetect_InTheSavedLanguage_FindsTheRadioOnItsUsbPort()
         {
             WebApp.SaveLanguage("es-ES");

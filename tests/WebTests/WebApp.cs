@@ -3,6 +3,7 @@ using System;
 using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using Newtonsoft.Json.Linq;
@@ -56,6 +57,30 @@ namespace WebTests
             }
         }
 
+        /// <summary>An 8 kHz mono 16-bit WAV file, base64, with the given size of its format chunk.</summary>
+        public static string Wav(int samples, Func<int, double> sample, int formatSize = 16)
+        {
+            var wav = new MemoryStream();
+            using (var w = new BinaryWriter(wav))
+            {
+                w.Write("RIFF".ToCharArray()); w.Write(20 + formatSize + 2 * samples); w.Write("WAVEfmt ".ToCharArray()); w.Write(formatSize); w.Write((short)1); w.Write((short)1);
+                w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16); w.Write(new byte[formatSize - 16]); w.Write("data".ToCharArray()); w.Write(2 * samples);
+                for (int i = 0; i < samples; i++) w.Write((short)sample(i));
+            }
+            return System.Convert.ToBase64String(wav.ToArray());
+        }
+
+        public static object VoiceFile(int channel, string name, string wav, string fileName = "voice.wav") =>
+            new { channelNumber = channel.ToString(), contentType = "audio/wav", contentAsBase64String = wav, fileName, channelName = name };
+
+        /// <summary>Saves the open profile under a new name and returns the file's voice data, one array a channel.</summary>
+        public byte[][] SavedVoices(string profile)
+        {
+            Call("SendSaveAs", new[] { new { save_file_name = profile, save_file_path = Profiles } });
+            byte[] file = File.ReadAllBytes(Path.Combine(Profiles, profile + ".cpg"));
+            return Enumerable.Range(0, 16).Select(channel => file.Skip(8240 + channel * 65536 + 256).Take(65280).ToArray()).ToArray();
+        }
+
         static SQLiteConnection Database()
         {
             var db = new SQLiteConnection("Data Source=" + Path.Combine(Src, "Database/mywebcps.db"));
@@ -72,6 +97,11 @@ namespace WebTests
                 command.Parameters.AddWithValue("@language", language);
                 command.ExecuteNonQuery();
             }
+        }
+
+        public static void Sql(string sql)
+        {
+            using (var db = Database()) new SQLiteCommand(sql, db).ExecuteNonQuery();
         }
 
         public static string UserInfo(string column)

@@ -2,7 +2,8 @@
  * Reads the saved language from the first row of user_info and applies it as the request's UI and
  * formatting culture, falling back to en-us when that name is not a valid culture. The constructor
  * runs before InitializeCulture, so the database path it sets is ready for that first query. Both
- * helpers open a new connection to the database file on each call and absorb their errors.
+ * helpers open a new connection to the database file on each call; the query absorbs its errors,
+ * and a failed command is passed on to its caller.
  */
 using System;
 using System.Linq;
@@ -88,8 +89,9 @@ namespace BelsaLor.Applications.basepage
             }
             catch (SQLiteException e2)
             {
-                // SQLite errors are caught here, so a failed command does not reach the caller.
+                // A failed command reaches the caller, which then does not go on as if it was saved.
                 int num = e2.ErrorCode;
+                throw;
             }
         }
 
