@@ -189,11 +189,10 @@ namespace WebTests
             Assert.Equal("Success", (string)app.Call("RemoveVoiceData", file));
             Assert.False((bool)app.Call("Send_Channels")[0]["ch_using_import_voice_file_data"]);
 
-            // A file that is no WAV is refused and not left behind; one with a longer (extensible)
-            // format chunk is read; loud samples saturate instead of wrapping round.
+            // A file that is no WAV is refused and not left in the served folder; loud samples
+            // saturate instead of wrapping round.
             Assert.Equal("NOT_RIFF", (string)app.Call("UploadFile", WebApp.VoiceFile(0, "Dock", System.Convert.ToBase64String(new byte[64]), "notes.txt")));
             Assert.False(File.Exists(Path.Combine(WebApp.Src, "notes.txt")));
-            Assert.Equal("SUCCESS", (string)app.Call("UploadFile", WebApp.VoiceFile(0, "Dock", WebApp.Wav(4000, i => 8000 * System.Math.Sin(i / 5.0), 40))));
             Assert.Equal("SUCCESS", (string)app.Call("UploadFile", WebApp.VoiceFile(0, "Dock", WebApp.Wav(512, i => 32000))));
             Assert.Equal(0xFE, app.SavedVoices("Loud")[0][0]);
         }

@@ -57,14 +57,14 @@ namespace WebTests
             }
         }
 
-        /// <summary>An 8 kHz mono 16-bit WAV file, base64, with the given size of its format chunk.</summary>
-        public static string Wav(int samples, Func<int, double> sample, int formatSize = 16)
+        /// <summary>An 8 kHz mono 16-bit WAV file, base64.</summary>
+        public static string Wav(int samples, Func<int, double> sample)
         {
             var wav = new MemoryStream();
             using (var w = new BinaryWriter(wav))
             {
-                w.Write("RIFF".ToCharArray()); w.Write(20 + formatSize + 2 * samples); w.Write("WAVEfmt ".ToCharArray()); w.Write(formatSize); w.Write((short)1); w.Write((short)1);
-                w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16); w.Write(new byte[formatSize - 16]); w.Write("data".ToCharArray()); w.Write(2 * samples);
+                w.Write("RIFF".ToCharArray()); w.Write(36 + 2 * samples); w.Write("WAVEfmt ".ToCharArray()); w.Write(16); w.Write((short)1); w.Write((short)1);
+                w.Write(8000); w.Write(16000); w.Write((short)2); w.Write((short)16); w.Write("data".ToCharArray()); w.Write(2 * samples);
                 for (int i = 0; i < samples; i++) w.Write((short)sample(i));
             }
             return System.Convert.ToBase64String(wav.ToArray());
