@@ -576,7 +576,7 @@ namespace BelsaLor
         /// <summary>
         /// Builds the RF frequency table: one header row plus one row per used frequency, with
         /// columns for index, frequency, bandwidth, power level and compander. A frequency counts
-        /// as used when its string differs from "0.000000". The count covers the first 90 entries
+        /// as used when its string differs from "0.000000". The table covers the first 90 entries
         /// of g_rf_frequency, so that array must hold at least 90 elements.
         /// </summary>
         private void GenerateRfTable()
@@ -584,24 +584,13 @@ namespace BelsaLor
             // The table must exist in the markup with this ID. If the search returns null, the
             // cast yields null and adding rows at the end throws NullReferenceException.
             Table m_table = FindControlRecursive(this.Page, "RfTable") as Table;
-            // freqCount starts at 1 to make room for the header row. With three used frequencies
-            // it ends at 4, giving rows 0 to 3.
-            int freqCount = 1;
-            for (int i = 0; i < 90; i++)
-            {
-                // This is an exact string comparison, so a zero written in any other format, such
-                // as "0.0", counts as a used frequency and adds a row.
-                if (Global.g_rf_frequency[i] != "0.000000")
-                {
-                    ++freqCount;
-                }
-            }
-
             // Rows after the header show the used entries among the first 90 in order, each under
             // its own 1-based index k, the number channel rows refer to; unused entries are
             // skipped. For example, with entries 0 and 2 used, rows show indexes 1 and 3.
             for (int k = 0; k <= 90; k++)
             {
+                // This is an exact string comparison, so a zero written in any other format, such
+                // as "0.0", counts as a used frequency and adds a row.
                 if (k > 0 && Global.g_rf_frequency[k - 1] == "0.000000")
                 {
                     continue;
@@ -763,7 +752,7 @@ namespace BelsaLor
                     }
                 }
                 // Each row, header included, is appended once its five cells are built, so the
-                // table ends up with exactly freqCount rows.
+                // table ends up with the header and one row per used frequency.
                 m_table.Rows.Add(m_row);
             }
         }

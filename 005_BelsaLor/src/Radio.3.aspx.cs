@@ -545,7 +545,6 @@ namespace BelsaLor
 
                 if (str != "RIFF")
                 {
-                    m_fStream.Close();
                     return "NOT_RIFF";
 
                 }
@@ -559,7 +558,6 @@ namespace BelsaLor
                 str = Encoding.ASCII.GetString(format, 0, 4);
                 if (str != "WAVE")
                 {
-                    m_fStream.Close();
                     return "NOT_WAVE";
                 }
 
@@ -567,18 +565,14 @@ namespace BelsaLor
                 // READ THE 'FMT ' CHUNK
                 if (this.ReadFmt() == false)
                 {
-                    m_fStream.Close();
                     return "NOT_FORMAT";
                 }
 
                 // READ THE 'DATA' CHUNK
                 if (this.CovertWavData() == false)
                 {
-                    m_fStream.Close();
                     return "NOT_BIT";
                 }
-
-                this.m_fStream.Close();
 
                 return "SUCCESS";
             }
