@@ -40,14 +40,14 @@ namespace Pritatro.CommonTool.ResourceManager
 				// So instead we use only the base directory of tool.xml as the base path.
 
 				//PRQA S 1368 1
-				String tempPath = Path.GetDirectoryName(this.PlugIn.FileName);
+				String toolDirectory = Path.GetDirectoryName(this.PlugIn.FileName);
 
 				//PRQA S 1368 2
-				InternalFileService iis = new InternalFileService();
+				InternalFileService fileService = new InternalFileService();
 				// The relative path is appended directly to whatever GetDirectoryNameWithSeparator
 				// returns for the plug-in file's folder. No Path.Combine is used, so segments like
 				// .. stay as written.
-				return iis.GetDirectoryNameWithSeparator(tempPath) + path;
+				return fileService.GetDirectoryNameWithSeparator(toolDirectory) + path;
 			}
 		}
 

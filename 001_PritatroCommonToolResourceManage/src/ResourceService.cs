@@ -35,8 +35,8 @@ namespace Pritatro.CommonTool.ResourceManager
 			m_ResourceService = new ResourceService();
 			// With a base folder of C:\app\bin\ this gives C:\app\bin\..\resources, which is the
 			// resources folder beside bin.
-			string resourceDirctory = AppDomain.CurrentDomain.BaseDirectory + @"..\resources";
-			m_ResourceService.InitResource(resourceDirctory);
+			string resourceDirectory = AppDomain.CurrentDomain.BaseDirectory + @"..\resources";
+			m_ResourceService.InitResource(resourceDirectory);
 		}
 	}
 
@@ -136,17 +136,17 @@ namespace Pritatro.CommonTool.ResourceManager
 						if(File.Exists(filename))
 						{
                             //use the indexof('.') to get the resource file's lanauge
-                            string[] lan = Path.GetFileNameWithoutExtension(filename).Split(new char[] { '.'});
-                            if (lan.Length > 1) {
+                            string[] nameParts = Path.GetFileNameWithoutExtension(filename).Split(new char[] { '.'});
+                            if (nameParts.Length > 1) {
                                 Hashtable strLangRes = null;
-                                if (this.m_Resource.ContainsKey(lan[1])) {
-                                    strLangRes = m_Resource[lan[1]] as Hashtable;
+                                if (this.m_Resource.ContainsKey(nameParts[1])) {
+                                    strLangRes = m_Resource[nameParts[1]] as Hashtable;
                                 }
                                 else
                                 {
                                     // 3.Create >= lang string resource hashtable{key(lang),value}
                                     strLangRes = new Hashtable();
-                                    m_Resource.Add(lan[1], strLangRes);
+                                    m_Resource.Add(nameParts[1], strLangRes);
                                 }
                                 // 6.Add >= a string resource{key(langID),value}
 
@@ -183,19 +183,19 @@ namespace Pritatro.CommonTool.ResourceManager
                 foreach (string filename in files) {
                     if (File.Exists(filename)) {
                         //use the indexof('.') to get the resource file's lanauge
-                        string[] lan = Path.GetFileNameWithoutExtension(filename).Split(new char[] { '.' });
+                        string[] nameParts = Path.GetFileNameWithoutExtension(filename).Split(new char[] { '.' });
                         // Names without a dot are skipped. For Strings.Fen_us.resources, the name
                         // without extension splits into Strings and Fen_us, and any segments after
                         // the second are ignored.
-                        if (lan.Length > 1) {
+                        if (nameParts.Length > 1) {
                             Hashtable strLangRes = null;
-                            if (this.m_Resource.ContainsKey(lan[1])) {
-                                strLangRes = m_Resource[lan[1]] as Hashtable;
+                            if (this.m_Resource.ContainsKey(nameParts[1])) {
+                                strLangRes = m_Resource[nameParts[1]] as Hashtable;
                             }
                             else {
                                 // 3.Create >= lang string resource hashtable{key(lang),value}
                                 strLangRes = new Hashtable();
-                                m_Resource.Add(lan[1], strLangRes);
+                                m_Resource.Add(nameParts[1], strLangRes);
                             }
                             // 6.Add >= a string resource{key(langID),value}
 
