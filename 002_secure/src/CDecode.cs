@@ -16,8 +16,8 @@ namespace secure
         private  CryptoStream cryptoStream;
         private  byte[] byteIn;
         private  byte[] byteOut;
-        private  byte[] bIn;
-        private  long rdlen;
+        private  byte[] readBuffer;
+        private  long readLength;
         private  long totalLength;
         private  int length;
 
@@ -26,12 +26,12 @@ namespace secure
             try
             {
                 //data initializiation
-                bIn = new byte[1024];
-                rdlen = 0;
+                readBuffer = new byte[1024];
+                readLength = 0;
             }
             catch
             {
-                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_CONSTRUCTOR, "Secure", this.GetType().ToString() + ", CDecode", Environment.StackTrace.ToString());
+                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_CONSTRUCTOR, "Secure", this.GetType().ToString() + ", CDecode", Environment.StackTrace);
             }
         }
 
@@ -95,17 +95,17 @@ namespace secure
                 //guard for null param, empty filePath  
                 if ((filePath == null || filePath == String.Empty) || cryptoService == null || key == null || IV == null)
                 {
-                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                 }
 
                 // more guards
                 if (!File.Exists(Path.GetFullPath(filePath)))
                 {
-                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_FILE_NOT_FOUND, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_FILE_NOT_FOUND, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                 }
 
                 //initilize member data
-                rdlen = length = 0;
+                readLength = length = 0;
                 fileIn = new FileStream(filePath, FileMode.Open, FileAccess.Read);
                 bufferOut = new MemoryStream();
                 MemoryStream compressStream = new MemoryStream();
@@ -122,11 +122,11 @@ namespace secure
                 cryptoStream = new CryptoStream(bufferOut, cryptoService.CreateDecryptor(), CryptoStreamMode.Write);
 
                 //read entire contents of file, decrypt and put it in buffer that is bufferOut
-                while (rdlen < totalLength)
+                while (readLength < totalLength)
                 {
-                    length = fileIn.Read(bIn, 0, 1024);
-                    cryptoStream.Write(bIn, 0, length);
-                    rdlen = rdlen + length;
+                    length = fileIn.Read(readBuffer, 0, 1024);
+                    cryptoStream.Write(readBuffer, 0, length);
+                    readLength = readLength + length;
                 }
                 cryptoStream.FlushFinalBlock();
 
@@ -152,7 +152,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -172,7 +172,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -192,7 +192,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -255,7 +255,7 @@ namespace secure
                     fileIn.Close();
                 }
                 //source parameter
-                if (!CSecureException.CheckErrorIDExsists(ex))
+                if (!CSecureException.CheckErrorIDExists(ex))
                 {
                     ex.Source = ((uint)CSecureException.MyErrors.ERROR_DECRYPT).ToString() + "|" + ex.Source;
                 }
@@ -276,17 +276,17 @@ namespace secure
                     || cryptoService == null
                     || key == null || IV == null)
                 {
-                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                 }
 
                 //more guards
                 if (!File.Exists(Path.GetFullPath(filePath)))
                 {
-                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_FILE_NOT_FOUND, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_FILE_NOT_FOUND, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                 }
 
                 //initilize member data
-                rdlen = length = 0;
+                readLength = length = 0;
                 fileIn = new FileStream(filePath, FileMode.Open, FileAccess.Read);
                 fileOut = new FileStream(outputFileName, FileMode.OpenOrCreate, FileAccess.Write);
                 bufferOut = new MemoryStream();
@@ -304,12 +304,12 @@ namespace secure
                 cryptoStream = new CryptoStream(bufferOut, cryptoService.CreateDecryptor(), CryptoStreamMode.Write);
 
                 //read entire contents of file, decrypt and put it in buffer that is bufferOut
-                while (rdlen < totalLength)
+                while (readLength < totalLength)
                 {
-                    bIn.Initialize();
-                    length = fileIn.Read(bIn, 0, 1024);
-                    cryptoStream.Write(bIn, 0, length);
-                    rdlen = rdlen + length;
+                    readBuffer.Initialize();
+                    length = fileIn.Read(readBuffer, 0, 1024);
+                    cryptoStream.Write(readBuffer, 0, length);
+                    readLength = readLength + length;
                 }
                 cryptoStream.FlushFinalBlock();
                 //close file in reader
@@ -338,7 +338,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -358,7 +358,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -378,7 +378,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -427,7 +427,7 @@ namespace secure
                     fileOut.Close();
                 }
                 //source parameter
-                if (!CSecureException.CheckErrorIDExsists(ex))
+                if (!CSecureException.CheckErrorIDExists(ex))
                 {
                     ex.Source = ((uint)CSecureException.MyErrors.ERROR_DECRYPT).ToString() + "|" + ex.Source;
                 }
@@ -446,17 +446,17 @@ namespace secure
                     || cryptoService == null
                     || key == null || IV == null)
                 {
-                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                 }
 
                 // more guards
                 if (!File.Exists(Path.GetFullPath(filePath)))
                 {
-                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_FILE_NOT_FOUND, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_FILE_NOT_FOUND, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                 }
 
                 //initilize member data
-                rdlen = length = 0;
+                readLength = length = 0;
                 fileIn = new FileStream(filePath, FileMode.Open, FileAccess.Read);
                 bufferOut = new MemoryStream();
                 totalLength = fileIn.Length;
@@ -472,11 +472,11 @@ namespace secure
                 cryptoStream = new CryptoStream(bufferOut, cryptoService.CreateDecryptor(), CryptoStreamMode.Write);
 
                 //read entire contents of file, decrypt and put it in buffer that is bufferOut
-                while (rdlen < totalLength)
+                while (readLength < totalLength)
                 {
-                    length = fileIn.Read(bIn, 0, 1024);
-                    cryptoStream.Write(bIn, 0, length);
-                    rdlen = rdlen + length;
+                    length = fileIn.Read(readBuffer, 0, 1024);
+                    cryptoStream.Write(readBuffer, 0, length);
+                    readLength = readLength + length;
                 }
                 cryptoStream.FlushFinalBlock();
 
@@ -502,7 +502,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -521,7 +521,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }                           
                             memoryStream = new MemoryStream(byteOut);
                             break;
@@ -541,7 +541,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }                           
                              memoryStream = new MemoryStream(byteOut);
                             break;
@@ -581,7 +581,7 @@ namespace secure
                     fileIn.Close();
                 }
                 //source parameter
-                if (!CSecureException.CheckErrorIDExsists(ex))
+                if (!CSecureException.CheckErrorIDExists(ex))
                 {
                     ex.Source = ((uint)CSecureException.MyErrors.ERROR_DECRYPT).ToString() + "|" + ex.Source;
                 }
@@ -600,11 +600,11 @@ namespace secure
                     || cryptoService == null
                     || key == null || IV == null)
                 {
-                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                 }
 
                 //initilize member data
-                rdlen = length = 0;
+                readLength = length = 0;
                 bufferIn = memoryStream;
                 bufferOut = new MemoryStream();
                 bufferOut.SetLength(memoryStream.Length);
@@ -620,11 +620,11 @@ namespace secure
                 cryptoStream = new CryptoStream(bufferOut, cryptoService.CreateDecryptor(), CryptoStreamMode.Write);
 
                 //read entire contents of stream, decrypt and put it in buffer that is bufferOut
-                while (rdlen < totalLength)
+                while (readLength < totalLength)
                 {
-                    length = bufferIn.Read(bIn, 0, 1024);
-                    cryptoStream.Write(bIn, 0, length);
-                    rdlen = rdlen + length;
+                    length = bufferIn.Read(readBuffer, 0, 1024);
+                    cryptoStream.Write(readBuffer, 0, length);
+                    readLength = readLength + length;
                 }
                 cryptoStream.FlushFinalBlock();
 
@@ -652,7 +652,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -673,7 +673,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -694,7 +694,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -735,7 +735,7 @@ namespace secure
                     fileOut.Close();
                 }
                 //source parameter
-                if (!CSecureException.CheckErrorIDExsists(ex))
+                if (!CSecureException.CheckErrorIDExists(ex))
                 {
                     ex.Source = ((uint)CSecureException.MyErrors.ERROR_DECRYPT).ToString() + "|" + ex.Source;
                 }
@@ -754,11 +754,11 @@ namespace secure
                     || cryptoService == null
                     || key == null || IV == null)
                 {
-                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                 }
 
                 //initilize member data
-                rdlen = length = 0;
+                readLength = length = 0;
                 bufferIn = memoryStreamIn;
                 bufferOut = memoryStreamOut;
                 totalLength = bufferIn.Length;
@@ -773,11 +773,11 @@ namespace secure
                 cryptoStream = new CryptoStream(bufferOut, cryptoService.CreateDecryptor(), CryptoStreamMode.Write);
 
                 //read entire contents of stream, decrypt and put it in buffer that is bufferOut
-                while (rdlen < totalLength)
+                while (readLength < totalLength)
                 {                  
-                    length = bufferIn.Read(bIn, 0, 1024);
-                    cryptoStream.Write(bIn, 0, length);
-                    rdlen = rdlen + length;
+                    length = bufferIn.Read(readBuffer, 0, 1024);
+                    cryptoStream.Write(readBuffer, 0, length);
+                    readLength = readLength + length;
                 }
                 cryptoStream.FlushFinalBlock();
 
@@ -802,7 +802,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -821,7 +821,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -840,7 +840,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -867,7 +867,7 @@ namespace secure
             catch (Exception ex)
             {
                 //source parameter
-                if (!CSecureException.CheckErrorIDExsists(ex))
+                if (!CSecureException.CheckErrorIDExists(ex))
                 {
                     ex.Source = ((uint)CSecureException.MyErrors.ERROR_DECRYPT).ToString() + "|" + ex.Source;
                 }
@@ -886,11 +886,11 @@ namespace secure
                     || cryptoService == null
                     || key == null || IV == null)
                 {
-                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                 }
 
                 //initilize member data
-                rdlen = length = 0;
+                readLength = length = 0;
                 totalLength = byteIn.Length;
 
                 //set provider key and vector
@@ -906,11 +906,11 @@ namespace secure
                 cryptoStream = new CryptoStream(bufferOut, cryptoService.CreateDecryptor(), CryptoStreamMode.Write);
 
                 //read entire contents of buffer, decrypt and put it in buffer that is bufferOut
-                while (rdlen < totalLength)
+                while (readLength < totalLength)
                 {
-                    length = bufferIn.Read(bIn, 0, 1024);
-                    cryptoStream.Write(bIn, 0, length);
-                    rdlen = rdlen + length;
+                    length = bufferIn.Read(readBuffer, 0, 1024);
+                    cryptoStream.Write(readBuffer, 0, length);
+                    readLength = readLength + length;
                 }
                 cryptoStream.FlushFinalBlock();
 
@@ -934,7 +934,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -952,7 +952,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -970,7 +970,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -996,7 +996,7 @@ namespace secure
             catch (Exception ex)
             {
                 //source parameter
-                if (!CSecureException.CheckErrorIDExsists(ex))
+                if (!CSecureException.CheckErrorIDExists(ex))
                 {
                     ex.Source = ((uint)CSecureException.MyErrors.ERROR_DECRYPT).ToString() + "|" + ex.Source;
                 }
@@ -1024,17 +1024,17 @@ namespace secure
                 //guard for null param, empty filePath  
                 if ((filename == null || filename == String.Empty) || buffer == null || cryptoService == null || key == null || IV == null)
                 {
-                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_NULL_PARAM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                 }
 
                 //some more guards
                 if (!File.Exists(Path.GetFullPath(filename)))
                 {
-                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_FILE_NOT_FOUND, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                    throw new CSecureException((uint)CSecureException.MyErrors.ERROR_FILE_NOT_FOUND, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                 }
 
                 //initilize member data
-                rdlen = length = 0;
+                readLength = length = 0;
                 fileIn = new FileStream(filename, FileMode.Open, FileAccess.Read);
                 totalLength = fileIn.Length;
 
@@ -1050,11 +1050,11 @@ namespace secure
                 cryptoStream = new CryptoStream(bufferOut, cryptoService.CreateDecryptor(), CryptoStreamMode.Write);
 
                 //read entire contents of file, decrypt and put it in buffer that is bufferOut
-                while (rdlen < totalLength)
+                while (readLength < totalLength)
                 {
-                    length = fileIn.Read(bIn, 0, 1024);
-                    cryptoStream.Write(bIn, 0, length);
-                    rdlen = rdlen + length;
+                    length = fileIn.Read(readBuffer, 0, 1024);
+                    cryptoStream.Write(readBuffer, 0, length);
+                    readLength = readLength + length;
                 }
                 cryptoStream.FlushFinalBlock();
 
@@ -1082,7 +1082,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -1103,7 +1103,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -1124,7 +1124,7 @@ namespace secure
                             }
                             else
                             {
-                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace.ToString());
+                                throw new CSecureException((uint)CSecureException.MyErrors.ERROR_INVALID_BOM, "Secure", this.GetType().ToString() + ", DecryptFile", Environment.StackTrace);
                             }
                             break;
                         }
@@ -1166,7 +1166,7 @@ namespace secure
                     fileIn.Close();
                 }
                 //source parameter
-                if (!CSecureException.CheckErrorIDExsists(ex))
+                if (!CSecureException.CheckErrorIDExists(ex))
                 {
                     ex.Source = ((uint)CSecureException.MyErrors.ERROR_DECRYPT).ToString() + "|" + ex.Source;
                 }

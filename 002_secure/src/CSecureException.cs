@@ -20,7 +20,7 @@ namespace secure
         }
 
         /// <summary>True when the exception's Source already starts with a known error ID and '|'.</summary>
-        public static bool CheckErrorIDExsists(Exception ex)
+        public static bool CheckErrorIDExists(Exception ex)
         {
             string s = ex.Source ?? "";
             int bar = s.IndexOf('|');
