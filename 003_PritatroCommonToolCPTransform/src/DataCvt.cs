@@ -21,7 +21,7 @@ namespace Pritatro.CommonTool.CP.Transform
 
         #region Member Variable
 
-        #region Integer constace
+        #region String constants
         /// <summary>
         /// Const value "0"
         /// </summary>
@@ -36,7 +36,7 @@ namespace Pritatro.CommonTool.CP.Transform
         private const string STR_F = "F"; 
         #endregion
 
-        #region Char constace
+        #region Char constants
 
         /// <summary>
         /// Const value "A" character
@@ -154,9 +154,9 @@ namespace Pritatro.CommonTool.CP.Transform
                 }
                 else
                 {
-                    // Values 10 to 15 are counted up from 'A' (0x41), so 12 gives 0x41 + 2 = 'C';
+                    // Values 10 to 15 are counted up from 'A', so 12 gives 'A' + 2 = 'C';
                     // letters always come out upper case.
-                    chResult = Convert.ToChar(0x41 + iInt - DECIMAL);
+                    chResult = Convert.ToChar(CHAR_A_UPPER + iInt - DECIMAL);
                 }
             }
             catch
@@ -178,8 +178,7 @@ namespace Pritatro.CommonTool.CP.Transform
             try
             {
                 //Get hex length
-                int iLength = 0;
-                iLength = sHex.Length;
+                int iLength = sHex.Length;
 
                 //Hex Character to Int
                 int iHex = 0;
@@ -521,12 +520,12 @@ namespace Pritatro.CommonTool.CP.Transform
                     // remainder), one upper-case hex character each; 0x3A gives "3A", so the
                     // result has two characters per byte, and an empty array gives an empty
                     // string.
-                    int iZheng = bBCD[i] / 16;
-                    char chZheng = IntToHexChar(iZheng);
-                    char chYu = IntToHexChar(bBCD[i] - iZheng * 16);
+                    int iHigh = bBCD[i] / 16;
+                    char chHigh = IntToHexChar(iHigh);
+                    char chLow = IntToHexChar(bBCD[i] - iHigh * 16);
                     
-                    sbGUIValue.Append(chZheng.ToString());
-                    sbGUIValue.Append(chYu.ToString());
+                    sbGUIValue.Append(chHigh.ToString());
+                    sbGUIValue.Append(chLow.ToString());
                 }
             }
             catch

@@ -16,7 +16,7 @@ namespace Pritatro.CommonTool.CP.Transform
     /// </summary>
     internal class VCTInteger : IValueCvt
     {
-        private const int MAX_INTEGRAR_LENGTH = 8;
+        private const int MAX_INTEGER_LENGTH = 8;
         #region IValueCvt 成员
 
         /// <summary>
@@ -62,13 +62,13 @@ namespace Pritatro.CommonTool.CP.Transform
             return DataCvt.CvtULong2ByteArray(Convert.ToUInt64(dbValue), nByteLen, true);
         }
 
-        private bool CheckBitLength(int bitLengh, ICpField cpField)
+        private bool CheckBitLength(int bitLength, ICpField cpField)
         {
             // Counts whole bytes by integer division: 64 bits gives 8 and passes, while 72 bits
             // gives 9 and fails.
-            if (bitLengh / 8 > 8)//我们支持8个byte 超过8个shift 溢出
+            if (bitLength / 8 > MAX_INTEGER_LENGTH)//我们支持8个byte 超过8个shift 溢出
             {
-                LogManager.GetLogger(@"CP_Logger").Error("{0} CP Value Cvt issue[Integer] - Bit Length too long[{1}] ", cpField.FullPath, bitLengh);
+                LogManager.GetLogger(@"CP_Logger").Error("{0} CP Value Cvt issue[Integer] - Bit Length too long[{1}] ", cpField.FullPath, bitLength);
                 return false;
             }
             return true;

@@ -25,13 +25,13 @@ namespace Pritatro.CommonTool.CP.Transform
 
             // A number the runtime has no encoding for makes GetEncoding throw, and nothing in
             // this method catches it.
-            if (int.TryParse(cpField.OwnerCodeplug.CurrentModel.Codepage, out nCodePage) == true)
+            if (int.TryParse(cpField.OwnerCodeplug.CurrentModel.Codepage, out nCodePage))
             {
-                txt = System.Text.Encoding.GetEncoding(nCodePage).GetString(cpValue);
+                txt = Encoding.GetEncoding(nCodePage).GetString(cpValue);
             }
             else
             {
-                txt = System.Text.Encoding.UTF8.GetString(cpValue);
+                txt = Encoding.UTF8.GetString(cpValue);
             }
             int nLen = txt.Length;
             for (int i = 0; i < txt.Length; ++i)
@@ -70,15 +70,15 @@ namespace Pritatro.CommonTool.CP.Transform
             int nLen = (bitLength + 7) / 8; 
             byte[] data = new byte[nLen];
             byte[] srcData = null;
-            if (int.TryParse(cpField.OwnerCodeplug.CurrentModel.Codepage, out nCodePage) == true)
+            if (int.TryParse(cpField.OwnerCodeplug.CurrentModel.Codepage, out nCodePage))
             {
                 // A value that is not a string becomes null through the as cast, and GetBytes
                 // throws for a null string.
-                srcData = System.Text.Encoding.GetEncoding(nCodePage).GetBytes(dbValue as string);
+                srcData = Encoding.GetEncoding(nCodePage).GetBytes(dbValue as string);
             }
             else
             {
-                srcData = System.Text.Encoding.UTF8.GetBytes(dbValue as string);
+                srcData = Encoding.UTF8.GetBytes(dbValue as string);
             }
             // Copies no more than the buffer length, so "Hello!" into 5 bytes keeps "Hello", and a
             // multi-byte character can be cut partway.
