@@ -19,7 +19,7 @@ namespace BL.Solo.Trans
         /// <summary>
         /// Convert ScanList to Binary Format
         /// </summary>
-        /// <param name="input">IField(Tps/root/TPS/Global/ScanListRead) and IField(Tps/root/TPS/Global/ScanListSend)</param>
+        /// <param name="self">IField(Tps/root/TPS/Global/ScanListRead) and IField(Tps/root/TPS/Global/ScanListSend)</param>
         /// <returns></returns>
         public static object SoloUnpackScanList(IField self)
         {
@@ -82,7 +82,7 @@ namespace BL.Solo.Trans
         /// <summary>
         /// Convert ScanList value(string) to CP (byte[])
         /// </summary>
-        /// <param name="input"></param>
+        /// <param name="self"></param>
         /// <returns></returns>
         public static object SoloPackScanList(IField self)
         {
@@ -115,11 +115,11 @@ namespace BL.Solo.Trans
             // compare value with cp
             for (int i = 0; i < channels; i++)
             {
-                bool checkD = (channel[i, "disableChannel"] as IBoolField).Value;
-                bool checkC = (channel[i, "wrxEn"] as IBoolField).Value;
+                bool disabled = (channel[i, "disableChannel"] as IBoolField).Value;
+                bool closed = (channel[i, "wrxEn"] as IBoolField).Value;
                 // Disabled channels and channels with wrxEn set are written as 0 whatever the
                 // display holds, so the markers 2 and 3 from unpacking are stored as 0.
-                if (checkD | checkC)
+                if (disabled | closed)
                 {
                     cpBits[i] = '0';
                 }
@@ -160,7 +160,7 @@ namespace BL.Solo.Trans
         /// <summary>
         /// Convert wrx channel's bit to value(byte)
         /// </summary>
-        /// <param name="input"></param>
+        /// <param name="self"></param>
         /// <returns></returns>
         public static object SoloUnPackWrxAlertChan(IField self)
         {
@@ -223,7 +223,7 @@ namespace BL.Solo.Trans
         /// <summary>
         /// Convert text to value(byte)
         /// </summary>
-        /// <param name="input"></param>
+        /// <param name="self"></param>
         /// <returns></returns>
         public static object SoloPackWrxAlertChan(IField self)
         {
@@ -231,9 +231,9 @@ namespace BL.Solo.Trans
             if ((self as IListField).AbsIndex != 0)
             {
                 string textValue = (self as IListField).StrValue;
-                IRangeField noc = self.GetField("/root/DY/DynamicSetting/numberOfChannels") as IRangeField;
-                int channels = Convert.ToInt32(noc.Value);
-                int max = Convert.ToInt32(noc.Max);
+                IRangeField channelCount = self.GetField("/root/DY/DynamicSetting/numberOfChannels") as IRangeField;
+                int channels = Convert.ToInt32(channelCount.Value);
+                int max = Convert.ToInt32(channelCount.Max);
 
                 if (channels > max)
                 {
@@ -261,13 +261,13 @@ namespace BL.Solo.Trans
         /// Convert FIPS Value
         /// if the value of FIPS can not be display, return ""
         /// </summary>
-        /// <param name="input"></param>
+        /// <param name="self"></param>
         /// <returns></returns>
         public static object SoloUnPackFIPS(IField self)
         {
             // Reads the sibling field named FIPS under the same parent, not this field's own
             // value.
-            string fipsValue = (self.Parent.GetField("FIPS").CPValue).ToString();
+            string fipsValue = self.Parent.GetField("FIPS").CPValue.ToString();
             if (string.IsNullOrEmpty(fipsValue))
             {
                 return "";
@@ -295,16 +295,16 @@ namespace BL.Solo.Trans
         {
             // Same check on this field's own value. An empty value passes the loop and is returned
             // unchanged.
-            string fipsValue = (((self as IStrField).CPValue).ToString());
+            string filterValue = (self as IStrField).CPValue.ToString();
 
-            for (int i = 0; i < fipsValue.Length; i++)
+            for (int i = 0; i < filterValue.Length; i++)
             {
-                if ((byte)fipsValue[i] < 0x10)
+                if ((byte)filterValue[i] < 0x10)
                 {
                     return string.Empty;
                 }
             }
-            return fipsValue;
+            return filterValue;
         }
 
         public static object SoloPackEventCodeFilter(IField self)
@@ -315,33 +315,33 @@ namespace BL.Solo.Trans
         /// <summary>
         /// convert DrParameters fields's data
         /// </summary>
-        /// <param name="input"></param>
+        /// <param name="self"></param>
         /// <returns></returns>
         public static object SoloUnPackVoiceText(IField self)
         {
             // Each stored character becomes one byte through ISO-8859-1, and the bytes are read
             // again as ISO-8859-15, so for example byte 0xA4 shows as the euro sign.
-            byte[] reciveInfo = System.Text.Encoding.GetEncoding("iso-8859-1").GetBytes(System.Convert.ToString(self.CPValue));
-            return System.Text.Encoding.GetEncoding("iso-8859-15").GetString(reciveInfo);
+            byte[] bytes = Encoding.GetEncoding("iso-8859-1").GetBytes(Convert.ToString(self.CPValue));
+            return Encoding.GetEncoding("iso-8859-15").GetString(bytes);
         }
 
         /// <summary>
         /// convert value to ASCII
         /// </summary>
-        /// <param name="input"></param>
+        /// <param name="self"></param>
         /// <returns></returns>
         public static object SoloPackVoiceText(IField self)
         {
             // Reverses the mapping: the text is encoded as ISO-8859-15 and each byte becomes one
             // Latin-1 character, so the euro sign is stored as 0xA4.
-            byte[] reciveInfo = System.Text.Encoding.GetEncoding("iso-8859-15").GetBytes((self as IStrField).Value);
-            return System.Text.Encoding.GetEncoding("iso-8859-1").GetString(reciveInfo);
+            byte[] bytes = Encoding.GetEncoding("iso-8859-15").GetBytes((self as IStrField).Value);
+            return Encoding.GetEncoding("iso-8859-1").GetString(bytes);
         }
 
         /// <summary>
         /// Get/Set the value to DL which depend on frequency
         /// </summary>
-        /// <param name="input"></param>
+        /// <param name="self"></param>
         /// <returns></returns>
         public static object SoloPackFreqMode(IField self)
         {
