@@ -19,16 +19,16 @@ namespace BL.Nome.Trans
         /// </summary>
         public static object NomeUnpackScanList(IField self)
         {
-            int countChannel = Convert.ToInt32(((INode)self).GetField("/root/DynamicBlock/number_channels").CPValue);
+            int countChannel = Convert.ToInt32(self.GetField("/root/DynamicBlock/number_channels").CPValue);
             if (countChannel <= 0)
                 return 0;
 
-            int maxChannels = Convert.ToInt32(((INode)self).GetField("/root/ErgoInfoBlock/maxChannels").CPValue);
+            int maxChannels = Convert.ToInt32(self.GetField("/root/ErgoInfoBlock/maxChannels").CPValue);
 
             if (countChannel > maxChannels)
                 countChannel = maxChannels;
 
-            IRecSet channelSet = ((INode)self).GetSet("/root/DynamicBlock/ChannelBlock") as IRecSet;
+            IRecSet channelSet = self.GetSet("/root/DynamicBlock/ChannelBlock") as IRecSet;
 
             byte[] scanListBytes = (byte[])self.CPValue;
             string sMask = string.Empty;
@@ -58,8 +58,8 @@ namespace BL.Nome.Trans
         public static object NomePackScanList(IField self)
         {
             // The loop bound is the range maximum of the channel count, not the current count.
-            int maxChannel = Convert.ToInt32((((INode)self).GetField("/root/DynamicBlock/number_channels") as IRangeField).Max);
-            IRecSet channelSet = ((INode)self).GetSet("/root/DynamicBlock/ChannelBlock") as IRecSet;
+            int maxChannel = Convert.ToInt32((self.GetField("/root/DynamicBlock/number_channels") as IRangeField).Max);
+            IRecSet channelSet = self.GetSet("/root/DynamicBlock/ChannelBlock") as IRecSet;
             byte[] scanListBytes = (byte[])self.CPValue;
             string sMask = string.Empty;
             char[] maskChar, valueChar;
@@ -81,7 +81,7 @@ namespace BL.Nome.Trans
             {
                 bool disableChannel = false;
 
-                if (channelSet[i, "disable_channel"] != null && ((channelSet[i, "disable_channel"]) as IBoolField).Value)
+                if (channelSet[i, "disable_channel"] != null && (channelSet[i, "disable_channel"] as IBoolField).Value)
                     disableChannel = true;
 
                 if (disableChannel)
@@ -143,8 +143,8 @@ namespace BL.Nome.Trans
         /// </summary>
         public static object NomeUnPackPresetCh(IField self)
         {
-            IRecSet channelSet = ((INode)self).GetSet("/root/DynamicBlock/ChannelBlock") as IRecSet;
-            int maxChannel = Convert.ToInt32(((INode)self).GetField("/root/ErgoInfoBlock/maxChannels").CPValue);
+            IRecSet channelSet = self.GetSet("/root/DynamicBlock/ChannelBlock") as IRecSet;
+            int maxChannel = Convert.ToInt32(self.GetField("/root/ErgoInfoBlock/maxChannels").CPValue);
             int presetChannel = Convert.ToInt32(self.CPValue);
 
             if (presetChannel > maxChannel)
@@ -165,8 +165,8 @@ namespace BL.Nome.Trans
         /// </summary>
         public static object NomePackPresetCh(IField self)
         {
-            IRecSet channelSet = ((INode)self).GetSet("/root/DynamicBlock/ChannelBlock") as IRecSet;
-            int maxChannel = Convert.ToInt32((((INode)self).GetField("/root/ErgoInfoBlock/maxChannels") as IRangeField).Value);
+            IRecSet channelSet = self.GetSet("/root/DynamicBlock/ChannelBlock") as IRecSet;
+            int maxChannel = Convert.ToInt32((self.GetField("/root/ErgoInfoBlock/maxChannels") as IRangeField).Value);
             int presetChannel = (self as IListField).AbsIndex;
 
             int enableChannel = 0;
@@ -178,7 +178,7 @@ namespace BL.Nome.Trans
             // example. If no match is found, the result is maxChannel.
             for (; i < maxChannel; i++)
             {
-                if (((channelSet[i, "disable_channel"]) as IBoolField).Value)
+                if ((channelSet[i, "disable_channel"] as IBoolField).Value)
                     continue;
 
                 if (enableChannel == presetChannel)
