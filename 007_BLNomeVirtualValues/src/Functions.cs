@@ -32,12 +32,12 @@ using BL.Nome.Constants;
         public static object GetNomeVirtualErgoBtnSubTitle(IField self)
         {
             string strErgoBtn = self.Name.Substring(self.Name.Length - 1, 1);
-            string strErgoN = "/root/DynamicBlock/ergoBtn" + strErgoBtn;
-            int nErgoBtnValue = Convert.ToInt32(self.GetField(strErgoN).CPValue);
+            string strErgoBtnPath = "/root/DynamicBlock/ergoBtn" + strErgoBtn;
+            int nErgoBtnValue = Convert.ToInt32(self.GetField(strErgoBtnPath).CPValue);
             if (NomeCons.BtnItem.BTNNAMETABLE.ContainsKey(nErgoBtnValue))
             {
-                var objBtnType = NomeCons.BtnItem.BTNNAMETABLE[nErgoBtnValue] as string[];
-                return objBtnType[0];
+                var btnType = NomeCons.BtnItem.BTNNAMETABLE[nErgoBtnValue] as string[];
+                return btnType[0];
             }
             return string.Empty;
         }
@@ -52,8 +52,8 @@ using BL.Nome.Constants;
         public static object GetNomeVirtualErgoBtnSub(IField self)
         {
             string strErgoBtn = self.Name.Substring(self.Name.Length - 1, 1);
-            string strErgoN = "/root/DynamicBlock/ergoBtn" + strErgoBtn;
-            int nErgoBtnValue = Convert.ToInt32(self.GetField(strErgoN).CPValue);
+            string strErgoBtnPath = "/root/DynamicBlock/ergoBtn" + strErgoBtn;
+            int nErgoBtnValue = Convert.ToInt32(self.GetField(strErgoBtnPath).CPValue);
             if (NomeCons.BtnItem.BTNNAMETABLE.ContainsKey(nErgoBtnValue))
             {
                 var btnType = NomeCons.BtnItem.BTNNAMETABLE[nErgoBtnValue] as string[];
@@ -149,14 +149,10 @@ using BL.Nome.Constants;
         {
             long startFreq, stopFreq;
             var curNode = self.Parent;
-            var intPartNode = curNode.GetChild("int_part_offset");
-            var numHighNode = curNode.GetChild("numerator_high");
-            var numLowNode = curNode.GetChild("numeratorLow");
-            var refDivNode = curNode.GetChild("ref_div");
-            IField intPart = intPartNode as IField;
-            IField numHigh = numHighNode as IField;
-            IField numLow = numLowNode as IField;
-            IField refDiv = refDivNode as IField;
+            IField intPart = curNode.GetChild("int_part_offset") as IField;
+            IField numHigh = curNode.GetChild("numerator_high") as IField;
+            IField numLow = curNode.GetChild("numeratorLow") as IField;
+            IField refDiv = curNode.GetChild("ref_div") as IField;
             IField synthBaseIntPart = self.GetField("/root/FactoryBlock/synthBaseIntPart");
             long nInt = Convert.ToInt32(intPart.CPValue);
             long numH = Convert.ToInt32(numHigh.CPValue);
@@ -207,16 +203,11 @@ using BL.Nome.Constants;
         public static void NomeSetVirtualFreqValue(IField self, object freq)
         {
             var curNode = self.Parent;
-            var intPartNode = curNode.GetChild("int_part_offset");
-            var numHighNode = curNode.GetChild("numerator_high");
-            var numLowNode = curNode.GetChild("numeratorLow");
-            var refDivNode = curNode.GetChild("ref_div");
-            var modFactorNode = curNode.GetChild("mod_factor");
-            IField intPart = intPartNode as IField;
-            IField numHigh = numHighNode as IField;
-            IField numLow = numLowNode as IField;
-            IField refDiv = refDivNode as IField;
-            IField modFactor = modFactorNode as IField;
+            IField intPart = curNode.GetChild("int_part_offset") as IField;
+            IField numHigh = curNode.GetChild("numerator_high") as IField;
+            IField numLow = curNode.GetChild("numeratorLow") as IField;
+            IField refDiv = curNode.GetChild("ref_div") as IField;
+            IField modFactor = curNode.GetChild("mod_factor") as IField;
             IField synthBaseIntPart = self.GetField("/root/FactoryBlock/synthBaseIntPart");
             // Values at or above int.MaxValue are clamped to int.MaxValue before the split.
             int nFreq = int.MaxValue;
@@ -228,10 +219,10 @@ using BL.Nome.Constants;
 
             // For example, 4,000,000 gives intTemp 3 and numInt 850,000. With a factory base of 0,
             // intPart becomes 3.
-            int intTemp = (nFreq / 1050000);
+            int intTemp = nFreq / 1050000;
             int nSynth = Convert.ToInt32(synthBaseIntPart.CPValue);
             intPart.CPValue = intTemp - nSynth;
-            int numInt = (nFreq - 1050000 * intTemp);
+            int numInt = nFreq - 1050000 * intTemp;
             // Fixing ref_div at 7 makes the getter's step exactly 1,050,000, so the written fields
             // read back as the same frequency.
             refDiv.CPValue = 7;
@@ -256,7 +247,7 @@ using BL.Nome.Constants;
         /// </summary>
         public static void NomeSetCodeplugResetEn(IField self, object objValue)
         {
-            self.GetField("/root/DynamicBlock/disable_codeplug_reset").CPValue = !((self as IBoolField).Value);
+            self.GetField("/root/DynamicBlock/disable_codeplug_reset").CPValue = !(self as IBoolField).Value;
         }
 
         public static object NomeGetBatterySaveEn(IField self)
@@ -266,7 +257,7 @@ using BL.Nome.Constants;
 
         public static void NomeSetBatterySaveEn(IField self, object objValue)
         {
-            self.GetField("/root/DynamicBlock/disable_battery_save").CPValue = !((self as IBoolField).Value);
+            self.GetField("/root/DynamicBlock/disable_battery_save").CPValue = !(self as IBoolField).Value;
         }
 
         /// <summary>
@@ -279,7 +270,7 @@ using BL.Nome.Constants;
 
         public static void NomeSetKeypadBeep(IField self, object objValue)
         {
-            self.GetField("/root/DynamicBlock/quiet_mode").CPValue = !((self as IBoolField).Value);
+            self.GetField("/root/DynamicBlock/quiet_mode").CPValue = !(self as IBoolField).Value;
         }
 
         /// <summary>
@@ -307,7 +298,7 @@ using BL.Nome.Constants;
 		public static object NomeGetVirtualRegionCode(IField self)
         {
             string strModel = self.Document.RadioInfor.Model;
-            var cpModel = CPServiceFactory.CpModelInfor.GetCpModel(self.Document.RadioInfor.Model, self.Document.RadioInfor.Version);
+            var cpModel = CPServiceFactory.CpModelInfor.GetCpModel(strModel, self.Document.RadioInfor.Version);
             if (cpModel.Series == "ISNAMURNOME" || cpModel.Series == "ISPCRMURNOME" || cpModel.Series == "ISRDMSOLO")
             {
                 strModel = "0" + strModel.Substring(strModel.Length - 1);
