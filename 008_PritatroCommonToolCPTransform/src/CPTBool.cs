@@ -41,7 +41,7 @@ namespace Pritatro.CommonTool.CP.Transform
         {
             if (dlField is IBoolField)
             {
-                dlField.CPValue = (dlField as IBoolField).Value ? true : false;
+                dlField.CPValue = (dlField as IBoolField).Value;
             }
             else
             {

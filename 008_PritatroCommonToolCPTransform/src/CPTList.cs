@@ -77,12 +77,12 @@ namespace Pritatro.CommonTool.CP.Transform
                 GetListRangePerNeed(dlField);
                 if (listItems == null)
                 {
-                    (dlField as IListField).CPValue = iValue;
+                    dlField.CPValue = iValue;
                     return;
                 }
                 else if (this.listItems.Length > iValue)
                 {
-                    (dlField as IListField).CPValue = this.listItems[iValue].CpValue;
+                    dlField.CPValue = this.listItems[iValue].CpValue;
                     return;
                 }
             }

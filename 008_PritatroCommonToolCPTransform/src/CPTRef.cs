@@ -18,7 +18,7 @@ namespace Pritatro.CommonTool.CP.Transform
 
         public override void UnPack(IField dlField)
         {
-            int iValue = new int();
+            int iValue;
             if (dlField.CPValue != null)
             {
                 // Stored text such as "7" sets index 7. A null stored value leaves the index
