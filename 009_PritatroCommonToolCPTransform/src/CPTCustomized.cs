@@ -26,8 +26,8 @@ namespace Pritatro.CommonTool.CP.Transform
         /// <summary>
         /// Cached per instance; each stays null when no name is configured or the lookup fails.
         /// </summary>
-        DeleTansform unPackFunc;
-        DeleTansform packFunc;
+        DeleTransform unPackFunc;
+        DeleTransform packFunc;
 
         private void InitTransformFuncIfNeed()
         {
@@ -40,7 +40,7 @@ namespace Pritatro.CommonTool.CP.Transform
 
             if (!string.IsNullOrEmpty(cpField.UnPackTransform))
             {
-                unPackFunc = TransformFuncFactory.GetTansformFunc(cpField.UnPackTransform);
+                unPackFunc = TransformFuncFactory.GetTransformFunc(cpField.UnPackTransform);
                 if (unPackFunc == null)
                 {
                     LogManager.GetLogger("UnPack_Logger").Error(
@@ -52,7 +52,7 @@ namespace Pritatro.CommonTool.CP.Transform
             
             if (!string.IsNullOrEmpty(cpField.PackTransform))
             {
-                packFunc = TransformFuncFactory.GetTansformFunc(cpField.PackTransform);
+                packFunc = TransformFuncFactory.GetTransformFunc(cpField.PackTransform);
                 if (packFunc == null)
                 {
                     LogManager.GetLogger("Pack_Logger").Error(
@@ -95,7 +95,7 @@ namespace Pritatro.CommonTool.CP.Transform
         }
     }
 
-    internal delegate object DeleTansform(IField dlField);
+    internal delegate object DeleTransform(IField dlField);
 
     static class TransformFuncFactory
     {
@@ -110,9 +110,9 @@ namespace Pritatro.CommonTool.CP.Transform
             }
         }
 
-        public static DeleTansform GetTansformFunc(string Func)
+        public static DeleTransform GetTransformFunc(string funcName)
         {
-            if (string.IsNullOrEmpty(Func))
+            if (string.IsNullOrEmpty(funcName))
             {
                 return null; 
             }
@@ -122,10 +122,10 @@ namespace Pritatro.CommonTool.CP.Transform
             // CreateDelegate throws.
             foreach (Type transformType in transformTypes)
             {
-                System.Reflection.MethodInfo trainsformFuncInfo = transformType.GetMethod(Func);
-                if (trainsformFuncInfo != null)
+                System.Reflection.MethodInfo transformFuncInfo = transformType.GetMethod(funcName);
+                if (transformFuncInfo != null)
                 {
-                    return System.Delegate.CreateDelegate(typeof(DeleTansform), trainsformFuncInfo) as DeleTansform; 
+                    return System.Delegate.CreateDelegate(typeof(DeleTransform), transformFuncInfo) as DeleTransform; 
                 }
             }
 

@@ -13,7 +13,7 @@ namespace Pritatro.CommonTool.CP.Transform
         public override void UnPack(IField dlField)
         {
             byte[] date = dlField.CPValue as byte[];
-            int year = Convert.ToInt16(date[0]);
+            int year = date[0];
             // Two-digit year pivot: below 90 means the 2000s, otherwise the 1900s. For example,
             // bytes {5,3,14,9,30} give 2005-03-14 09:30:00, and 95 gives 1995.
             year = (year < 90 ? 2000 : 1900);
@@ -24,20 +24,20 @@ namespace Pritatro.CommonTool.CP.Transform
         public override void Pack(IField dlField)
         {
             DateTime dateValue = DateTime.Parse((dlField as IStrField).Value); 
-            int year = int.Parse(dateValue.Year.ToString());
+            int year = dateValue.Year;
             byte[] date = new byte[5];
             // Keeps only the year within the century, so 1995 is stored as 95. Seconds from the
             // parsed text are dropped.
             year = year % 100;
-            byte year12 = byte.Parse(year.ToString());
-            date[0] = year12; 
-            byte month = byte.Parse(dateValue.Month.ToString());
+            byte yearOfCentury = (byte)year;
+            date[0] = yearOfCentury; 
+            byte month = (byte)dateValue.Month;
             date[1] = month;
-            byte day = byte.Parse(dateValue.Day.ToString());
+            byte day = (byte)dateValue.Day;
             date[2] = day;
-            byte hour = byte.Parse(dateValue.Hour.ToString());
+            byte hour = (byte)dateValue.Hour;
             date[3] = hour;
-            byte minute = byte.Parse(dateValue.Minute.ToString());
+            byte minute = (byte)dateValue.Minute;
             date[4] = minute;
             dlField.CPValue = date;
             

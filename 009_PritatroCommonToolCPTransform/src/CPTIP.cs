@@ -33,12 +33,12 @@ namespace Pritatro.CommonTool.CP.Transform
         {
             string guiValue = (dlField as IStrField).Value;
             byte[] buffer = new byte[4];
-            for (int index_Value = 0; index_Value < 3; index_Value++)
+            for (int index = 0; index < 3; index++)
             {
-                int dot_num = guiValue.IndexOf(".");
-                string substr = guiValue.Substring(0, dot_num);
-                buffer[index_Value] = byte.Parse(substr);
-                guiValue = guiValue.Substring(dot_num + 1);
+                int dotIndex = guiValue.IndexOf(".");
+                string substr = guiValue.Substring(0, dotIndex);
+                buffer[index] = byte.Parse(substr);
+                guiValue = guiValue.Substring(dotIndex + 1);
             }
             buffer[3] = byte.Parse(guiValue);
             dlField.CPValue = buffer;
