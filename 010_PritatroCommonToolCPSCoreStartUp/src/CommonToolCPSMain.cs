@@ -22,7 +22,7 @@ namespace Pritatro.CommonTool.CPSCore.StartUp
             
             // Reached for exceptions on the Windows Forms UI thread; unlike the domain handler,
             // this one does not end the process.
-            CustomExceptionHandler.ProcessErroMsg(EncapsulateException(eargs.Exception));
+            CustomExceptionHandler.ProcessErrorMsg(EncapsulateException(eargs.Exception));
         }
 
         static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
@@ -40,7 +40,7 @@ namespace Pritatro.CommonTool.CPSCore.StartUp
                     // reported in that case.
                     ce = new CCustomException("ErrorUnAssigned00000", "Application Error!");
                 }
-                CustomExceptionHandler.ProcessErroMsg(ce);
+                CustomExceptionHandler.ProcessErrorMsg(ce);
             }
             catch
             {
@@ -113,15 +113,15 @@ namespace Pritatro.CommonTool.CPSCore.StartUp
             {
                 if (e is CCustomException)
                 {
-                    CustomExceptionHandler.ProcessErroMsg(e as CCustomException);
+                    CustomExceptionHandler.ProcessErrorMsg(e as CCustomException);
                 }
                 else
                 {
                     LogManager.GetLogger("Test_Logger").Error("Start CPS error {0}", e.ToString());
                 }
-                System.Environment.Exit(0);
+                Environment.Exit(0);
             }
-            System.Environment.Exit(0);
+            Environment.Exit(0);
         }
     }
 

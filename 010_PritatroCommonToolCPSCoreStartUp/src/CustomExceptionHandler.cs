@@ -8,7 +8,7 @@ namespace CMT.Utility
 {
     public static class CustomExceptionHandler
     {
-        public static void ProcessErroMsg(CCustomException e)
+        public static void ProcessErrorMsg(CCustomException e)
         {
             LogManager.GetLogger("Exception_Logger").Error("{0}", e.ToString());
             using (ExceptionBox box = new ExceptionBox(e))

@@ -1,7 +1,7 @@
 /*
  * Detects another running copy through a named system-wide mutex and, when one exists, brings that
  * copy's main window forward and passes it a path. Main calls IsAlreadyRunning first, which keeps
- * the mutex in the static MyMutex; SwitchToCurrentInstance then works only from the process list,
+ * the mutex in the static InstanceMutex; SwitchToCurrentInstance then works only from the process list,
  * matching other processes by the current process name, so the mutex and the process list are
  * checked independently.
  */
@@ -15,7 +15,7 @@ namespace Pritatro.CommonTool.CPSCore.StartUp
 {
     public static class SingleInstance
     {
-        private static Mutex MyMutex;
+        private static Mutex InstanceMutex;
         /// <summary>
         /// Win32 ShowWindow command that restores a minimised window to its earlier size and
         /// position.
@@ -142,10 +142,10 @@ namespace Pritatro.CommonTool.CPSCore.StartUp
             string mutexName = string.Format("{0}{1}", MutexName, Process.GetCurrentProcess().ProcessName.ToUpper());
             // createdNew is true only for the first creator; later launches open the existing
             // mutex and get false.
-            MyMutex = new Mutex(true, mutexName, out createdNew);
+            InstanceMutex = new Mutex(true, mutexName, out createdNew);
             if (createdNew)
             {
-                MyMutex.ReleaseMutex();
+                InstanceMutex.ReleaseMutex();
             }
             return !createdNew;
         }
