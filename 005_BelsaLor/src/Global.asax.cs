@@ -31,7 +31,7 @@ namespace BelsaLor
             g_keypad_tone_value = "off", g_roger_beep_tone_value = "off", g_talk_permit_tone_value = "off";
         public static string g_pl_code_124_value = "0.0", g_pl_code_125_value = "0.0", g_pl_code_126_value = "0.0", g_pl_code_127_value = "0.0",
             g_pl_code_128_value = "0.0", g_pl_code_129_value = "0.0";
-        // DPL codes 214-219 in octal, as Radio.2 reads and writes them.
+        // DPL codes 214-219 in octal, as Radio.Sections reads and writes them.
         public static string g_pl_code_214_value = "0", g_pl_code_215_value = "0",
             g_pl_code_216_value = "0", g_pl_code_217_value = "0", g_pl_code_218_value = "0", g_pl_code_219_value = "0";
         public static int g_escalate_call_channel, g_escalate_call_timer, g_escalate_call_tone, g_used_frequency_number;
@@ -50,7 +50,7 @@ namespace BelsaLor
             g_scan_list = new int[16], g_used_rx_channel_index = new int[16], g_used_tx_channel_index = new int[16],
             g_import_voice_file_data_length = new int[16];
 
-        // RF frequency table, 99 entries, unused ones in the form Radio.2 reads from a blank image
+        // RF frequency table, 99 entries, unused ones in the form Radio.Sections reads from a blank image
         public static string[] g_rf_frequency = Enumerable.Repeat("0.000000", 99).ToArray();
         public static bool[] g_entire_frequency_table_on = new bool[99];
         public static int[] g_companding_enable = new int[99], g_selectable_bandwidth = new int[99], g_selectable_power_level = new int[99];
@@ -93,7 +93,7 @@ namespace BelsaLor
         public static string g_profile_selected_data_id = "", g_profile_data_save_address = "", g_save_read_radio_path = "";
         public static string g_open_file_name, g_open_file_path = "", g_open_profile_name = "", g_open_profile_path = "",
             g_save_file_name = "", g_save_file_path = "";
-        public static bool[] g_chek_read_password = new bool[100], g_read_radio_chek_password = new bool[100];
+        public static bool[] g_check_read_password = new bool[100], g_read_radio_check_password = new bool[100];
 
         // Creates Database/mywebcps.db from Database/schema.sql on the first start.
         protected void Application_Start(object sender, EventArgs e)

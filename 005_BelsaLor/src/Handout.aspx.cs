@@ -224,9 +224,9 @@ namespace BelsaLor
             int[] ch_tmp = new int[16];
 
             // The table is located by its ID starting from the page root. If no control has that
-            // ID, or the control found is not a Table, the as cast leaves t1 null and the first
-            // t1.Rows.Add throws.
-            Table t1 = FindControlRecursive(this.Page, "ChannelsTable") as Table;
+            // ID, or the control found is not a Table, the as cast leaves channels_table null and the first
+            // channels_table.Rows.Add throws.
+            Table channels_table = FindControlRecursive(this.Page, "ChannelsTable") as Table;
 
             for (i = 0; i < lmax; i++)
             {
@@ -651,7 +651,7 @@ namespace BelsaLor
                 }
                 // The row is added even when it has no cells, so this block always contributes
                 // nine rows to the table.
-                t1.Rows.Add(tr);
+                channels_table.Rows.Add(tr);
             }
 
             //---------------------------------------//
@@ -1028,7 +1028,7 @@ namespace BelsaLor
                 }
                 // This block's rows follow the first block's nine rows, so the table is ordered
                 // block by block, not channel by channel.
-                t1.Rows.Add(tr);
+                channels_table.Rows.Add(tr);
             }
 
             //---------------------------------------//
@@ -1396,7 +1396,7 @@ namespace BelsaLor
                     }
                 }
                 // Nine more rows are added here whether or not the block had any channels.
-                t1.Rows.Add(tr);
+                channels_table.Rows.Add(tr);
             }
 
             //---------------------------------------//
@@ -1764,7 +1764,7 @@ namespace BelsaLor
                 }
                 // The final row of the last block; the table ends with 36 appended rows whatever
                 // ch_count is.
-                t1.Rows.Add(tr);
+                channels_table.Rows.Add(tr);
             }
         }
 

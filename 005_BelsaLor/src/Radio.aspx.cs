@@ -390,7 +390,7 @@ namespace BelsaLor
             write_eeprom_address = 1840;
             // The 16-byte channel information block at 1840 (0x0730) is directly followed by the
             // channel records at 1856.
-            Set_Channel_Parmeter_Information_Section_For_Write();
+            Set_Channel_Parameter_Information_Section_For_Write();
             for (int eeprom_address = 0; eeprom_address < 16; eeprom_address++)
             {
                 Global.g_radio_data[eeprom_address + write_eeprom_address] = Global.write_channel_information_eeprom_data[eeprom_address];
@@ -402,7 +402,7 @@ namespace BelsaLor
             // channel 15 starts at 2336 and the table ends at 2368.
             for (int channel = 0; channel < 16; channel++)
             {
-                Set_Channel_Parmeter_For_Write(channel);
+                Set_Channel_Parameter_For_Write(channel);
                 for (int eeprom_address = 0; eeprom_address < 32; eeprom_address++)
                 {
                     Global.g_radio_data[eeprom_address + write_eeprom_address] = Global.write_channel_eeprom_data[channel, eeprom_address];

@@ -20,28 +20,28 @@ namespace BelsaLor.Applications.basepage
         protected override void InitializeCulture()
         {
 
-            string oldLang = "en-us";
+            string savedLanguage = "en-us";
 
             // Column 0 is Id and column 1 is Language, so Rows[0][1] reads the language; only the
             // first row counts.
-            DataSet dataDataSet = SqliteQuery("select Id,Language from user_info");
-            if (dataDataSet != null && dataDataSet.Tables.Count > 0 && dataDataSet.Tables[0].Rows.Count > 0)
+            DataSet dataSet = SqliteQuery("select Id,Language from user_info");
+            if (dataSet != null && dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows.Count > 0)
             {
-                oldLang = dataDataSet.Tables[0].Rows[0][1].ToString();
+                savedLanguage = dataSet.Tables[0].Rows[0][1].ToString();
             }
 
             // A DBNull language turns into an empty string and is skipped, leaving the thread's
             // existing cultures.
-            if (!String.IsNullOrEmpty(oldLang))
+            if (!String.IsNullOrEmpty(savedLanguage))
             {
                 // The page's port list, register link and voice selection read the language from Global.
-                Global.g_base_language = oldLang;
+                Global.g_base_language = savedLanguage;
                 try
                 {
-                    System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(oldLang);
+                    System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(savedLanguage);
                     // CreateSpecificCulture turns a neutral name such as "fr" into a specific
                     // culture, which formatting needs.
-                    System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture(oldLang);
+                    System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.CreateSpecificCulture(savedLanguage);
                 }
                 catch (Exception)
                 {
@@ -87,10 +87,9 @@ namespace BelsaLor.Applications.basepage
                     }
                 }
             }
-            catch (SQLiteException e2)
+            catch (SQLiteException)
             {
                 // A failed command reaches the caller, which then does not go on as if it was saved.
-                int num = e2.ErrorCode;
                 throw;
             }
         }
@@ -99,12 +98,12 @@ namespace BelsaLor.Applications.basepage
 
         public DataSet SqliteQuery(string sql)
         {
-            DataSet dataDataSet = new DataSet();
+            DataSet dataSet = new DataSet();
             try
             {
                 if (sql == "" || sql == null)
                 {
-                    return dataDataSet;
+                    return dataSet;
                 }
                 using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + this.sqliteFilePath))
                 {
@@ -115,7 +114,7 @@ namespace BelsaLor.Applications.basepage
                         command.CommandText = sql;
                         using (SQLiteDataAdapter adapter = new SQLiteDataAdapter(command))
                         {
-                            adapter.Fill(dataDataSet);
+                            adapter.Fill(dataSet);
                         }
                     }
                 }
@@ -126,7 +125,7 @@ namespace BelsaLor.Applications.basepage
             }
             // After empty SQL or any exception this DataSet may have no tables, which
             // InitializeCulture treats as no saved language.
-            return dataDataSet;
+            return dataSet;
         }
 
 

@@ -117,7 +117,7 @@ namespace BelsaLor.Applications.serialProcess
         }
 
         // Reads block `offset` (256 bytes; block 0 is the file's header) of prompt file 0x63 + prompt.
-        public int Send_ReadVoicePromt(byte file, byte offset) { return Exchange(256, (byte)'v', file, offset); }
+        public int Send_ReadVoicePrompt(byte file, byte offset) { return Exchange(256, (byte)'v', file, offset); }
 
         public byte[] GetReceiveData() { return receiveData; }
         public byte[] GetReceiveDataVp() { return receiveData; }

@@ -9,6 +9,7 @@
  * position through changeProgressPercent and the static progressPercent.
  */
 using BelsaLor.Applications.serialProcess;
+using BelsaLor.Applications.basepage;
 using System;
 using System.IO.Ports;
 using System.Text;
@@ -17,7 +18,7 @@ using System.Web.Services;
 
 namespace BelsaLor
 {
-    public partial class Radio : BelsaLor.Applications.basepage.BasePage
+    public partial class Radio : BasePage
     {
         /// <summary>
         /// Returns "fail_serial" when the port check fails or no serial number arrives. Returns
@@ -131,10 +132,10 @@ namespace BelsaLor
                 {
                     // For a matched profile at index 1 or above, an empty password that differs
                     // from Global.g_codeplug_password marks that profile in
-                    // Global.g_chek_read_password before returning.
+                    // Global.g_check_read_password before returning.
                     if(ret_str != Global.g_codeplug_password)
                     {
-                        Global.g_chek_read_password[read_password_num] = true;
+                        Global.g_check_read_password[read_password_num] = true;
                         return "no_password";
                     } else
                     {
@@ -157,7 +158,7 @@ namespace BelsaLor
                     }
                     else
                     {
-                        Global.g_chek_read_password[read_password_num] = true;
+                        Global.g_check_read_password[read_password_num] = true;
                         return ret_str;
                     }
                 }
@@ -178,7 +179,7 @@ namespace BelsaLor
         [WebMethod]
         public static string SendWriteRadio(object Products)
         {
-            // Channel index 0 to 15. It is passed to both Set_Channel_Parmeter_For_Write and
+            // Channel index 0 to 15. It is passed to both Set_Channel_Parameter_For_Write and
             // Send_WriteEepromFor2Arrange for the same block.
             int voice_prompt_num = 0;
             int ret_val = 0;
@@ -277,7 +278,7 @@ namespace BelsaLor
                     Global.g_serial_number = ret_str;
 
                     // Every profile whose name equals the serial number is marked true in
-                    // Global.g_read_radio_chek_password. Unlike CheckRadioBeforeWrite, all matches are
+                    // Global.g_read_radio_check_password. Unlike CheckRadioBeforeWrite, all matches are
                     // marked, not just the last.
                     if (Global.g_read_radio_profile_name != null)
                     {
@@ -285,9 +286,9 @@ namespace BelsaLor
                         {
                             if (Global.g_read_radio_profile_name[i] == Global.g_serial_number)
                             {
-                                if (Global.g_read_radio_chek_password[i] == false)
+                                if (Global.g_read_radio_check_password[i] == false)
                                 {
-                                    Global.g_read_radio_chek_password[i] = true;
+                                    Global.g_read_radio_check_password[i] = true;
                                 }
                             }
                         }
@@ -597,7 +598,7 @@ namespace BelsaLor
                 // Channel information goes to 0x0700 as one write of the whole Global buffer. This
                 // sits after the frequency section, which ends at 0x6FF, and 16 bytes before the
                 // channel blocks at 0x710.
-                p.Set_Channel_Parmeter_Information_Section_For_Write();
+                p.Set_Channel_Parameter_Information_Section_For_Write();
                 do
                 {
                     ret_val = p.serial.Send_WriteEeprom(0x07, 0x00, Global.write_channel_information_eeprom_data);
@@ -630,7 +631,7 @@ namespace BelsaLor
                     low_address = (byte)(i & 0x00FF);
 
                     p.changeProgressPercent(i, 70288);
-                    p.Set_Channel_Parmeter_For_Write(voice_prompt_num);
+                    p.Set_Channel_Parameter_For_Write(voice_prompt_num);
                     do
                     {
                         // Unlike the plain EEPROM writes, this send takes the channel index as well as

@@ -179,7 +179,7 @@ namespace BelsaLor
                     {
                         mdf.eeprom_data[i] = cpg_data[address + i];
                     }
-                    mdf.Check_Channel_Parmeter_Information_Section();
+                    mdf.Check_Channel_Parameter_Information_Section();
 
 
                     // Channel_Para
@@ -190,7 +190,7 @@ namespace BelsaLor
                         {
                             mdf.eeprom_data[i] = cpg_data[address + i];
                         }
-                        mdf.Check_Channel_Parmeter_Section(j);
+                        mdf.Check_Channel_Parameter_Section(j);
                         address += 32;
                     }
                     mdf.Check_Escalate_Call_Channel_Name();
@@ -275,11 +275,11 @@ namespace BelsaLor
 
                         if (dsMyProfileData != null && dsMyProfileData.Tables.Count > 0 && dsMyProfileData.Tables[0].Rows.Count > 0)
                         {
-                            int lenth = dsMyProfileData.Tables[0].Rows.Count + 1;
-                            Global.g_profile_data_id = new string[lenth];
-                            Global.g_profile_data_name = new string[lenth];
-                            Global.g_profile_data_model = new string[lenth];
-                            Global.g_profile_data_address = new string[lenth];
+                            int length = dsMyProfileData.Tables[0].Rows.Count + 1;
+                            Global.g_profile_data_id = new string[length];
+                            Global.g_profile_data_name = new string[length];
+                            Global.g_profile_data_model = new string[length];
+                            Global.g_profile_data_address = new string[length];
 
                             for (int i = 0; i < dsMyProfileData.Tables[0].Rows.Count; i++)
                             {
@@ -347,10 +347,10 @@ namespace BelsaLor
         {
             JavaScriptSerializer json_serializer = new JavaScriptSerializer();
             string SendDeleteReadRadioDb = json_serializer.Serialize(Products);
-            JArray ts1 = JArray.Parse(SendDeleteReadRadioDb);
+            JArray ja = JArray.Parse(SendDeleteReadRadioDb);
             Radio mdf = new Radio();
 
-            string Delser_Name = (string)ts1[0]["serial_name"];
+            string Delser_Name = (string)ja[0]["serial_name"];
 
             mdf.SqliteExecuteNonQuery("delete from read_radio_info WHERE read_radio_name = '" + EscapeSqlText(Delser_Name) + "'");
             if(Global.g_read_radio_profile_name  != null)
@@ -365,15 +365,15 @@ namespace BelsaLor
             DataSet dt = (DataSet)mdf.SqliteQuery("select read_radio_name from read_radio_info ");
             if (dt != null && dt.Tables.Count > 0 && dt.Tables[0].Rows.Count > 0)
             {
-                int lenth = dt.Tables[0].Rows.Count + 1;
-                Global.g_read_radio_profile_name = new string[lenth];
+                int length = dt.Tables[0].Rows.Count + 1;
+                Global.g_read_radio_profile_name = new string[length];
                 for (int i = 0; i < dt.Tables[0].Rows.Count; i++)
                 {
                     string Index = (i + 1).ToString();
                     string name = dt.Tables[0].Rows[i][0].ToString();
                     Global.g_read_radio_profile_name[i + 1] = name;
 
-                    Global.g_chek_read_password[i + 1] = false;
+                    Global.g_check_read_password[i + 1] = false;
                 }
                 return dt.Tables.Count;
             }
@@ -398,15 +398,15 @@ namespace BelsaLor
         {
             JavaScriptSerializer json_serializer = new JavaScriptSerializer();
             string MakeNewProfileData = json_serializer.Serialize(Products);
-            JArray ts1 = JArray.Parse(MakeNewProfileData);
+            JArray ja = JArray.Parse(MakeNewProfileData);
             Radio mdf = new Radio();
 
             int address;
             int count = 0;
 
-            string model_name = (string)ts1[0]["model_name"];
-            string model_type = (string)ts1[0]["model_type"];
-            string model_div_id = (string)ts1[0]["model_id"];
+            string model_name = (string)ja[0]["model_name"];
+            string model_type = (string)ja[0]["model_type"];
+            string model_div_id = (string)ja[0]["model_id"];
 
             if (model_type == "Model")
             {
@@ -563,7 +563,7 @@ namespace BelsaLor
                             mdf.eeprom_data[i] = Global.g_clr_plus_ref[address + i];
                         }
                     }
-                    mdf.Check_Channel_Parmeter_Information_Section();
+                    mdf.Check_Channel_Parameter_Information_Section();
 
 
                     // Channel_Para
@@ -581,7 +581,7 @@ namespace BelsaLor
                                 mdf.eeprom_data[i] = Global.g_clr_plus_ref[address + i];
                             }
                         }
-                        mdf.Check_Channel_Parmeter_Section(j);
+                        mdf.Check_Channel_Parameter_Section(j);
                         address += 32;
                     }
                     mdf.Check_Escalate_Call_Channel_Name();
@@ -746,7 +746,7 @@ namespace BelsaLor
                 {
                     mdf.eeprom_data[i] = cpg_data[address + i];
                 }
-                mdf.Check_Channel_Parmeter_Information_Section();
+                mdf.Check_Channel_Parameter_Information_Section();
 
 
                 // Channel_Para
@@ -757,7 +757,7 @@ namespace BelsaLor
                     {
                         mdf.eeprom_data[i] = cpg_data[address + i];
                     }
-                    mdf.Check_Channel_Parmeter_Section(j);
+                    mdf.Check_Channel_Parameter_Section(j);
                     address += 32;
                 }
                 mdf.Check_Escalate_Call_Channel_Name();
@@ -900,18 +900,18 @@ namespace BelsaLor
         {
             JavaScriptSerializer json_serializer = new JavaScriptSerializer();
             string save_as_json = json_serializer.Serialize(Products);
-            JArray ts1 = JArray.Parse(save_as_json);
+            JArray ja = JArray.Parse(save_as_json);
             Radio mdf = new Radio();
             List<save_as_data> save_as = new List<save_as_data>();
 
             Global.g_click_profile_list = true;
 
-            Global.g_save_file_name = (string)ts1[0]["save_file_name"];
-            Global.g_save_file_path = (string)ts1[0]["save_file_path"];
+            Global.g_save_file_name = (string)ja[0]["save_file_name"];
+            Global.g_save_file_path = (string)ja[0]["save_file_path"];
             bool open_name_check = Global.g_save_file_name.Contains(".cpg");
 
             int index = Global.g_save_file_name.LastIndexOf(".cpg");
-            Global.g_open_profile_path = (string)ts1[0]["save_file_path"];
+            Global.g_open_profile_path = (string)ja[0]["save_file_path"];
 
             var save_file_name = "";
             if (open_name_check == true)
@@ -993,11 +993,11 @@ namespace BelsaLor
 
             if (dsMyProfileData != null && dsMyProfileData.Tables.Count > 0 && dsMyProfileData.Tables[0].Rows.Count > 0)
             {
-                int lenth = dsMyProfileData.Tables[0].Rows.Count + 1;
-                Global.g_profile_data_id = new string[lenth];
-                Global.g_profile_data_name = new string[lenth];
-                Global.g_profile_data_model = new string[lenth];
-                Global.g_profile_data_address = new string[lenth];
+                int length = dsMyProfileData.Tables[0].Rows.Count + 1;
+                Global.g_profile_data_id = new string[length];
+                Global.g_profile_data_name = new string[length];
+                Global.g_profile_data_model = new string[length];
+                Global.g_profile_data_address = new string[length];
 
                 for (int i = 0; i < dsMyProfileData.Tables[0].Rows.Count; i++)
                 {

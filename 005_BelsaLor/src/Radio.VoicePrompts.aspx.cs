@@ -569,7 +569,7 @@ namespace BelsaLor
                 }
 
                 // READ THE 'DATA' CHUNK
-                if (this.CovertWavData() == false)
+                if (this.ConvertWavData() == false)
                 {
                     return "NOT_BIT";
                 }
@@ -581,7 +581,7 @@ namespace BelsaLor
                 this.m_fStream.Close();
             }
         }
-        private bool CovertWavData()
+        private bool ConvertWavData()
         {
             // READ 4 BYTES, SHOULD BE "data"
             this.dataChunkID = new byte[4];

@@ -19,7 +19,7 @@ using BelsaLor.Applications.basepage;
 
 namespace BelsaLor
 {
-    public partial class Radio : Applications.basepage.BasePage
+    public partial class Radio : BasePage
     {
         //시리얼통신모듈
         // serial: declared in Radio.10.aspx.cs
@@ -99,28 +99,28 @@ namespace BelsaLor
             }
             radio.SqliteExecuteNonQuery("insert into my_profile_info_data values('" + Global.g_reserve_profile_data_index + "','" + SqlText(Global.g_open_profile_name) + "','" + SqlText(Global.g_model_name) + "','" + SqlText(Global.g_save_file_path) + "','')");
 
-            DataSet ds2 = radio.SqliteQuery("select Id,Name,Model,Address,Details from my_profile_info_data ");
-            if (ds2 != null && ds2.Tables.Count > 0 && ds2.Tables[0].Rows.Count > 0)
+            DataSet dsMyProfileData = radio.SqliteQuery("select Id,Name,Model,Address,Details from my_profile_info_data ");
+            if (dsMyProfileData != null && dsMyProfileData.Tables.Count > 0 && dsMyProfileData.Tables[0].Rows.Count > 0)
             {
-                int count = ds2.Tables[0].Rows.Count + 1;
+                int count = dsMyProfileData.Tables[0].Rows.Count + 1;
                 Global.g_profile_data_id = new string[count];
                 Global.g_profile_data_name = new string[count];
                 Global.g_profile_data_model = new string[count];
                 Global.g_profile_data_address = new string[count];
 
-                for (int i = 0; i < ds2.Tables[0].Rows.Count; i++)
+                for (int i = 0; i < dsMyProfileData.Tables[0].Rows.Count; i++)
                 {
-                    string str_id = ds2.Tables[0].Rows[i][0].ToString();
-                    string str_name = ds2.Tables[0].Rows[i][1].ToString();
-                    string str_model = ds2.Tables[0].Rows[i][2].ToString();
-                    string str_address = ds2.Tables[0].Rows[i][3].ToString();
+                    string str_id = dsMyProfileData.Tables[0].Rows[i][0].ToString();
+                    string str_name = dsMyProfileData.Tables[0].Rows[i][1].ToString();
+                    string str_model = dsMyProfileData.Tables[0].Rows[i][2].ToString();
+                    string str_address = dsMyProfileData.Tables[0].Rows[i][3].ToString();
 
                     Global.g_profile_data_id[i + 1] = str_id;
                     Global.g_profile_data_name[i + 1] = str_name;
                     Global.g_profile_data_model[i + 1] = str_model;
                     Global.g_profile_data_address[i + 1] = str_address;
                 }
-                Global.g_profile_data_index = ds2.Tables[0].Rows.Count;
+                Global.g_profile_data_index = dsMyProfileData.Tables[0].Rows.Count;
             }
             else
             {
@@ -131,12 +131,12 @@ namespace BelsaLor
                 Global.g_profile_data_index = 0;
             }
 
-            DataSet ds3 = radio.SqliteQuery("SELECT * FROM my_profile_info_data ORDER BY id ASC");
-            if (ds3 != null && ds3.Tables.Count > 0 && ds3.Tables[0].Rows.Count > 0)
+            DataSet dsOrderedProfileData = radio.SqliteQuery("SELECT * FROM my_profile_info_data ORDER BY id ASC");
+            if (dsOrderedProfileData != null && dsOrderedProfileData.Tables.Count > 0 && dsOrderedProfileData.Tables[0].Rows.Count > 0)
             {
-                for (int i = 0; i < ds3.Tables[0].Rows.Count; i++)
+                for (int i = 0; i < dsOrderedProfileData.Tables[0].Rows.Count; i++)
                 {
-                    string str_id = ds3.Tables[0].Rows[i][0].ToString();
+                    string str_id = dsOrderedProfileData.Tables[0].Rows[i][0].ToString();
 
                     Global.g_profile_data_id[i + 1] = str_id;
                 }
@@ -159,29 +159,29 @@ namespace BelsaLor
 
         public void refreshMyprofileList()
         {
-            DataSet ds2 = SqliteQuery("select Id,Name,Model,Address,Details from my_profile_info_data ");
-            if (ds2 != null && ds2.Tables.Count > 0 && ds2.Tables[0].Rows.Count > 0)
+            DataSet dsMyProfileData = SqliteQuery("select Id,Name,Model,Address,Details from my_profile_info_data ");
+            if (dsMyProfileData != null && dsMyProfileData.Tables.Count > 0 && dsMyProfileData.Tables[0].Rows.Count > 0)
             {
-                int count = ds2.Tables[0].Rows.Count + 1;
+                int count = dsMyProfileData.Tables[0].Rows.Count + 1;
                 Global.g_profile_data_id = new string[count];
                 Global.g_profile_data_name = new string[count];
                 Global.g_profile_data_model = new string[count];
                 Global.g_profile_data_address = new string[count];
 
-                for (int i = 0; i < ds2.Tables[0].Rows.Count; i++)
+                for (int i = 0; i < dsMyProfileData.Tables[0].Rows.Count; i++)
                 {
                     string str_count = (i + 1).ToString();
-                    string str_id = ds2.Tables[0].Rows[i][0].ToString();
-                    string str_name = ds2.Tables[0].Rows[i][1].ToString();
-                    string str_model = ds2.Tables[0].Rows[i][2].ToString();
-                    string str_address = ds2.Tables[0].Rows[i][3].ToString();
+                    string str_id = dsMyProfileData.Tables[0].Rows[i][0].ToString();
+                    string str_name = dsMyProfileData.Tables[0].Rows[i][1].ToString();
+                    string str_model = dsMyProfileData.Tables[0].Rows[i][2].ToString();
+                    string str_address = dsMyProfileData.Tables[0].Rows[i][3].ToString();
 
                     Global.g_profile_data_id[i + 1] = str_id;
                     Global.g_profile_data_name[i + 1] = str_name;
                     Global.g_profile_data_model[i + 1] = str_model;
                     Global.g_profile_data_address[i + 1] = str_address;
                 }
-                Global.g_profile_data_index = ds2.Tables[0].Rows.Count;
+                Global.g_profile_data_index = dsMyProfileData.Tables[0].Rows.Count;
             }
             else
             {
@@ -193,12 +193,12 @@ namespace BelsaLor
                 ScriptManager.RegisterStartupScript(Page, Page.GetType(), "", "profileListDisplayOff();", true);
             }
 
-            DataSet ds3 = SqliteQuery("SELECT * FROM my_profile_info_data ORDER BY id ASC");
-            if (ds3 != null && ds3.Tables.Count > 0 && ds3.Tables[0].Rows.Count > 0)
+            DataSet dsOrderedProfileData = SqliteQuery("SELECT * FROM my_profile_info_data ORDER BY id ASC");
+            if (dsOrderedProfileData != null && dsOrderedProfileData.Tables.Count > 0 && dsOrderedProfileData.Tables[0].Rows.Count > 0)
             {
-                for (int i = 0; i < ds3.Tables[0].Rows.Count; i++)
+                for (int i = 0; i < dsOrderedProfileData.Tables[0].Rows.Count; i++)
                 {
-                    string str_id = ds3.Tables[0].Rows[i][0].ToString();
+                    string str_id = dsOrderedProfileData.Tables[0].Rows[i][0].ToString();
 
                     Global.g_profile_data_id[i + 1] = str_id;
                 }
@@ -366,10 +366,10 @@ namespace BelsaLor
                 }
                 else
                 {
-                    if (Global.g_chek_read_password == null)
+                    if (Global.g_check_read_password == null)
                         return checkvalue;
 
-                    if (Global.g_chek_read_password[c_i])
+                    if (Global.g_check_read_password[c_i])
                     {
                         return checkvalue;
                     }
@@ -387,7 +387,7 @@ namespace BelsaLor
                 }
                 else
                 {
-                    if (Global.g_chek_read_password[c_i])
+                    if (Global.g_check_read_password[c_i])
                     {
                         return checkvalue;
                     }

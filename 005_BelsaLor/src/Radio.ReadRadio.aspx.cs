@@ -55,20 +55,20 @@ namespace BelsaLor
             // again and parsing it as a JArray gives indexed access. If the payload is not a JSON
             // array, JArray.Parse throws, and the method ends with an exception rather than a
             // status.
-            string temp = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(Products);
-            List<read_radio_data> chek_radio_list_data = new List<read_radio_data>();
-            JArray joa = JArray.Parse(temp);
+            string products_json = new JavaScriptSerializer().Serialize(Products);
+            List<read_radio_data> check_radio_list_data = new List<read_radio_data>();
+            JArray products_array = JArray.Parse(products_json);
             // A fresh page instance supplies the instance members this static web method cannot
             // reach otherwise: serial, eeprom_data, the Check_ methods and the SQLite helpers.
             Radio start_page = new Radio();
 
             // Only the first element's comport_name is used; any further elements of the array are
             // ignored.
-            string temp2 = (String)joa[0]["comport_name"];
+            string comport_name = (String)products_array[0]["comport_name"];
 
 
             //1. 포트 찾기
-            if (!start_page.CheckSerialPort(temp2))
+            if (!start_page.CheckSerialPort(comport_name))
             {
                 // Failure reply shape used throughout: one read_radio_data with a status word and
                 // an empty read_radio_div, returned as an array so the client receives a list.
@@ -76,9 +76,9 @@ namespace BelsaLor
                 read_info.read_radio_status = "Fail";
                 read_info.read_radio_div = "";
 
-                chek_radio_list_data.Add(read_info);
+                check_radio_list_data.Add(read_info);
 
-                return chek_radio_list_data.ToArray();
+                return check_radio_list_data.ToArray();
             }
 
             // This first progress call uses 1000 as the total, while every later call uses 12288.
@@ -124,9 +124,9 @@ namespace BelsaLor
                     read_info.read_radio_status = "SerialNumberFail";
                     read_info.read_radio_div = "";
 
-                    chek_radio_list_data.Add(read_info);
+                    check_radio_list_data.Add(read_info);
 
-                    return chek_radio_list_data.ToArray();
+                    return check_radio_list_data.ToArray();
                 }
             }
             else
@@ -142,9 +142,9 @@ namespace BelsaLor
                     read_info.read_radio_status = "SerialNumberFail";
                     read_info.read_radio_div = "";
 
-                    chek_radio_list_data.Add(read_info);
+                    check_radio_list_data.Add(read_info);
 
-                    return chek_radio_list_data.ToArray();
+                    return check_radio_list_data.ToArray();
                 }
 
                 // Reached only when an earlier call left a serial number in Global. That value is
@@ -154,9 +154,9 @@ namespace BelsaLor
                 read_infos.read_radio_status = "Fail";
                 read_infos.read_radio_div = "";
 
-                chek_radio_list_data.Add(read_infos);
+                check_radio_list_data.Add(read_infos);
 
-                return chek_radio_list_data.ToArray();
+                return check_radio_list_data.ToArray();
             }
 
 
@@ -195,9 +195,9 @@ namespace BelsaLor
                 read_infos.read_radio_status = "Fail";
                 read_infos.read_radio_div = "";
 
-                chek_radio_list_data.Add(read_infos);
+                check_radio_list_data.Add(read_infos);
 
-                return chek_radio_list_data.ToArray();
+                return check_radio_list_data.ToArray();
             }
 
 
@@ -232,9 +232,9 @@ namespace BelsaLor
                 read_infos.read_radio_status = "Fail";
                 read_infos.read_radio_div = "";
 
-                chek_radio_list_data.Add(read_infos);
+                check_radio_list_data.Add(read_infos);
 
-                return chek_radio_list_data.ToArray();
+                return check_radio_list_data.ToArray();
             }
 
 
@@ -270,9 +270,9 @@ namespace BelsaLor
                 read_infos.read_radio_status = "Fail";
                 read_infos.read_radio_div = "";
 
-                chek_radio_list_data.Add(read_infos);
+                check_radio_list_data.Add(read_infos);
 
-                return chek_radio_list_data.ToArray();
+                return check_radio_list_data.ToArray();
             }
 
             //6.eeprom 읽기
@@ -317,9 +317,9 @@ namespace BelsaLor
                     read_infos.read_radio_status = "Fail";
                     read_infos.read_radio_div = "";
 
-                    chek_radio_list_data.Add(read_infos);
+                    check_radio_list_data.Add(read_infos);
 
-                    return chek_radio_list_data.ToArray();
+                    return check_radio_list_data.ToArray();
                 }
 
                 // Block 256 describes the model. eeprom_data is refreshed before
@@ -449,9 +449,9 @@ namespace BelsaLor
                 read_infos.read_radio_status = "Fail";
                 read_infos.read_radio_div = "";
 
-                chek_radio_list_data.Add(read_infos);
+                check_radio_list_data.Add(read_infos);
 
-                return chek_radio_list_data.ToArray();
+                return check_radio_list_data.ToArray();
             }
             else
             {
@@ -467,7 +467,7 @@ namespace BelsaLor
 
                 // Decodes the channel information after the copy and before any channel rows are
                 // read.
-                start_page.Check_Channel_Parmeter_Information_Section();
+                start_page.Check_Channel_Parameter_Information_Section();
 
                 //8.채널 정보 읽기
                 settingParameterStartAddress = 1856;
@@ -506,15 +506,15 @@ namespace BelsaLor
                         read_infos.read_radio_status = "Fail";
                         read_infos.read_radio_div = "";
 
-                        chek_radio_list_data.Add(read_infos);
+                        check_radio_list_data.Add(read_infos);
 
-                        return chek_radio_list_data.ToArray();
+                        return check_radio_list_data.ToArray();
                     }
 
 
                     // Each row address maps to row n = (i - 1808) / 32. For example, 1904 gives
                     // row 3, stored in row 3 of write_channel_eeprom_data and checked with
-                    // Check_Channel_Parmeter_Section(3).
+                    // Check_Channel_Parameter_Section(3).
                     if (i == 1808)//채널정보의 채널값 읽기
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
@@ -523,7 +523,7 @@ namespace BelsaLor
                             Global.write_channel_eeprom_data[0, j] = start_page.eeprom_data[j];
                             Global.g_radio_data[j + settingParameterStartAddress] = start_page.eeprom_data[j];
                         }
-                        start_page.Check_Channel_Parmeter_Section(0);
+                        start_page.Check_Channel_Parameter_Section(0);
                     }
                     else if (i == 1840)
                     {
@@ -533,16 +533,16 @@ namespace BelsaLor
                             Global.write_channel_eeprom_data[1, j] = start_page.eeprom_data[j];
                             Global.g_radio_data[j + settingParameterStartAddress] = start_page.eeprom_data[j];
                         }
-                        start_page.Check_Channel_Parmeter_Section(1);
+                        start_page.Check_Channel_Parameter_Section(1);
 
                     }
                     else if (i == 1872)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        // For rows 2 to 15, Check_Channel_Parmeter_Section is called before the
+                        // For rows 2 to 15, Check_Channel_Parameter_Section is called before the
                         // row is copied into write_channel_eeprom_data. Rows 0 and 1 do the
                         // reverse.
-                        start_page.Check_Channel_Parmeter_Section(2);
+                        start_page.Check_Channel_Parameter_Section(2);
 
                         for (int j = 0; j < 32; j++)
                         {
@@ -553,7 +553,7 @@ namespace BelsaLor
                     else if (i == 1904)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        start_page.Check_Channel_Parmeter_Section(3);
+                        start_page.Check_Channel_Parameter_Section(3);
                         for (int j = 0; j < 32; j++)
                         {
                             Global.write_channel_eeprom_data[3, j] = start_page.eeprom_data[j];
@@ -563,7 +563,7 @@ namespace BelsaLor
                     else if (i == 1936)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        start_page.Check_Channel_Parmeter_Section(4);
+                        start_page.Check_Channel_Parameter_Section(4);
                         for (int j = 0; j < 32; j++)
                         {
                             Global.write_channel_eeprom_data[4, j] = start_page.eeprom_data[j];
@@ -573,7 +573,7 @@ namespace BelsaLor
                     else if (i == 1968)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        start_page.Check_Channel_Parmeter_Section(5);
+                        start_page.Check_Channel_Parameter_Section(5);
                         for (int j = 0; j < 32; j++)
                         {
                             Global.write_channel_eeprom_data[5, j] = start_page.eeprom_data[j];
@@ -583,7 +583,7 @@ namespace BelsaLor
                     else if (i == 2000)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        start_page.Check_Channel_Parmeter_Section(6);
+                        start_page.Check_Channel_Parameter_Section(6);
                         for (int j = 0; j < 32; j++)
                         {
                             Global.write_channel_eeprom_data[6, j] = start_page.eeprom_data[j];
@@ -593,7 +593,7 @@ namespace BelsaLor
                     else if (i == 2032)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        start_page.Check_Channel_Parmeter_Section(7);
+                        start_page.Check_Channel_Parameter_Section(7);
                         for (int j = 0; j < 32; j++)
                         {
                             Global.write_channel_eeprom_data[7, j] = start_page.eeprom_data[j];
@@ -603,7 +603,7 @@ namespace BelsaLor
                     else if (i == 2064)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        start_page.Check_Channel_Parmeter_Section(8);
+                        start_page.Check_Channel_Parameter_Section(8);
                         for (int j = 0; j < 32; j++)
                         {
                             Global.write_channel_eeprom_data[8, j] = start_page.eeprom_data[j];
@@ -613,7 +613,7 @@ namespace BelsaLor
                     else if (i == 2096)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        start_page.Check_Channel_Parmeter_Section(9);
+                        start_page.Check_Channel_Parameter_Section(9);
                         for (int j = 0; j < 32; j++)
                         {
                             Global.write_channel_eeprom_data[9, j] = start_page.eeprom_data[j];
@@ -623,7 +623,7 @@ namespace BelsaLor
                     else if (i == 2128)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        start_page.Check_Channel_Parmeter_Section(10);
+                        start_page.Check_Channel_Parameter_Section(10);
                         for (int j = 0; j < 32; j++)
                         {
                             Global.write_channel_eeprom_data[10, j] = start_page.eeprom_data[j];
@@ -633,7 +633,7 @@ namespace BelsaLor
                     else if (i == 2160)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        start_page.Check_Channel_Parmeter_Section(11);
+                        start_page.Check_Channel_Parameter_Section(11);
                         for (int j = 0; j < 32; j++)
                         {
                             Global.write_channel_eeprom_data[11, j] = start_page.eeprom_data[j];
@@ -643,7 +643,7 @@ namespace BelsaLor
                     else if (i == 2192)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        start_page.Check_Channel_Parmeter_Section(12);
+                        start_page.Check_Channel_Parameter_Section(12);
                         for (int j = 0; j < 32; j++)
                         {
                             Global.write_channel_eeprom_data[12, j] = start_page.eeprom_data[j];
@@ -653,7 +653,7 @@ namespace BelsaLor
                     else if (i == 2224)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        start_page.Check_Channel_Parmeter_Section(13);
+                        start_page.Check_Channel_Parameter_Section(13);
                         for (int j = 0; j < 32; j++)
                         {
                             Global.write_channel_eeprom_data[13, j] = start_page.eeprom_data[j];
@@ -663,7 +663,7 @@ namespace BelsaLor
                     else if (i == 2256)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        start_page.Check_Channel_Parmeter_Section(14);
+                        start_page.Check_Channel_Parameter_Section(14);
                         for (int j = 0; j < 32; j++)
                         {
                             Global.write_channel_eeprom_data[14, j] = start_page.eeprom_data[j];
@@ -673,7 +673,7 @@ namespace BelsaLor
                     else if (i == 2288)
                     {
                         start_page.eeprom_data = start_page.serial.GetReceiveData();
-                        start_page.Check_Channel_Parmeter_Section(15);
+                        start_page.Check_Channel_Parameter_Section(15);
                         for (int j = 0; j < 32; j++)
                         {
                             Global.write_channel_eeprom_data[15, j] = start_page.eeprom_data[j];
@@ -727,9 +727,9 @@ namespace BelsaLor
                         read_infos.read_radio_status = "Fail";
                         read_infos.read_radio_div = "";
 
-                        chek_radio_list_data.Add(read_infos);
+                        check_radio_list_data.Add(read_infos);
 
-                        return chek_radio_list_data.ToArray();
+                        return check_radio_list_data.ToArray();
                     }
                     else
                     {
@@ -938,9 +938,9 @@ namespace BelsaLor
                         read_infos.read_radio_status = "Fail";
                         read_infos.read_radio_div = "";
 
-                        chek_radio_list_data.Add(read_infos);
+                        check_radio_list_data.Add(read_infos);
 
-                        return chek_radio_list_data.ToArray();
+                        return check_radio_list_data.ToArray();
                     }
 
                     start_page.eeprom_data = start_page.serial.GetReceiveData(); //(3056 ~ 8176) 가변데이터 
@@ -987,9 +987,9 @@ namespace BelsaLor
                         read_infos.read_radio_status = "Fail";
                         read_infos.read_radio_div = "";
 
-                        chek_radio_list_data.Add(read_infos);
+                        check_radio_list_data.Add(read_infos);
 
-                        return chek_radio_list_data.ToArray();
+                        return check_radio_list_data.ToArray();
                     }
 
                     start_page.eeprom_data = start_page.serial.GetReceiveData(); //(8176 ~ 8192) 가변데이터 
@@ -1077,7 +1077,7 @@ namespace BelsaLor
                             // Offset 0 of each file is its 256-byte header. It is fetched through
                             // GetReceiveImportText and decoded by
                             // Check_Import_Voice_Data_Text_Section(i) before being copied.
-                            receiveByte = start_page.serial.Send_ReadVoicePromt(selectedfile_data, 0x00);
+                            receiveByte = start_page.serial.Send_ReadVoicePrompt(selectedfile_data, 0x00);
 
                             if (tryReceiveCount > 4)
                             {
@@ -1099,9 +1099,9 @@ namespace BelsaLor
                             read_infos.read_radio_status = "Fail";
                             read_infos.read_radio_div = "";
 
-                            chek_radio_list_data.Add(read_infos);
+                            check_radio_list_data.Add(read_infos);
 
-                            return chek_radio_list_data.ToArray();
+                            return check_radio_list_data.ToArray();
                         }
 
                         start_page.eeprom_data = start_page.serial.GetReceiveImportText();
@@ -1220,7 +1220,7 @@ namespace BelsaLor
                                 {
                                     // The chunk offset travels as the second command byte, which
                                     // is why offsets stay within one byte.
-                                    receiveByte = start_page.serial.Send_ReadVoicePromt(selectedfile_data, (byte)read_offset_value_index);
+                                    receiveByte = start_page.serial.Send_ReadVoicePrompt(selectedfile_data, (byte)read_offset_value_index);
 
                                     if (tryReceiveCount > 4)
                                     {
@@ -1241,9 +1241,9 @@ namespace BelsaLor
                                     read_infos.read_radio_status = "Fail";
                                     read_infos.read_radio_div = "";
 
-                                    chek_radio_list_data.Add(read_infos);
+                                    check_radio_list_data.Add(read_infos);
 
-                                    return chek_radio_list_data.ToArray();
+                                    return check_radio_list_data.ToArray();
                                 }
 
                                 // Each chunk is 256 bytes from GetReceiveImportData. Each byte is
@@ -1549,9 +1549,9 @@ namespace BelsaLor
                         read_infos.read_radio_status = "Fail";
                         read_infos.read_radio_div = "";
 
-                        chek_radio_list_data.Add(read_infos);
+                        check_radio_list_data.Add(read_infos);
 
-                        return chek_radio_list_data.ToArray();
+                        return check_radio_list_data.ToArray();
                     }
 
                     Console.WriteLine("Radio 연결 확인 완료!");
@@ -1575,9 +1575,9 @@ namespace BelsaLor
                         read_infos.read_radio_status = "Fail";
                         read_infos.read_radio_div = "";
 
-                        chek_radio_list_data.Add(read_infos);
+                        check_radio_list_data.Add(read_infos);
 
-                        return chek_radio_list_data.ToArray();
+                        return check_radio_list_data.ToArray();
                     }
 
                     // FileMode.Create replaces any earlier image for the same serial number. Every
@@ -1652,12 +1652,12 @@ namespace BelsaLor
                             {
                                 string profile_name = ds.Tables[0].Rows[index][0].ToString();
                                 Global.g_read_radio_profile_name[index + 1] = profile_name;
-                                // g_read_radio_chek_password and g_chek_read_password are not
+                                // g_read_radio_check_password and g_check_read_password are not
                                 // resized here, so each must already hold at least rows + 1
                                 // entries or this indexing throws. Both flags are cleared for
                                 // every listed name.
-                                Global.g_read_radio_chek_password[index + 1] = false;
-                                Global.g_chek_read_password[index + 1] = false;
+                                Global.g_read_radio_check_password[index + 1] = false;
+                                Global.g_check_read_password[index + 1] = false;
                             }
                         }
                         else
@@ -1670,14 +1670,14 @@ namespace BelsaLor
                     else
                     {
                         // For a known radio nothing is inserted or rebuilt. Only its
-                        // g_chek_read_password flag is cleared, at every index whose name matches.
+                        // g_check_read_password flag is cleared, at every index whose name matches.
                         for (int i = 0; i < Global.g_read_radio_profile_name.Length; i++)
                         {
                             if (Global.g_read_radio_profile_name[i] == Global.g_serial_number)
                             {
-                                if (Global.g_chek_read_password[i] == true)
+                                if (Global.g_check_read_password[i] == true)
                                 {
-                                    Global.g_chek_read_password[i] = false;
+                                    Global.g_check_read_password[i] = false;
                                 }
                             }
                         }
@@ -1689,9 +1689,9 @@ namespace BelsaLor
                     read_info.read_radio_status = "Success";
                     read_info.read_radio_div = profile_list;
 
-                    chek_radio_list_data.Add(read_info);
+                    check_radio_list_data.Add(read_info);
 
-                    return chek_radio_list_data.ToArray();
+                    return check_radio_list_data.ToArray();
                 }
             }
         }

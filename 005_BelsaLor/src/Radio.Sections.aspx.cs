@@ -601,7 +601,7 @@ namespace BelsaLor
         /// Decodes one channel record from bytes 1-28 of eeprom_data into entry ch_num of the
         /// per-channel Global arrays. The writer below uses the same offsets.
         /// </summary>
-        protected void Check_Channel_Parmeter_Section(int ch_num)
+        protected void Check_Channel_Parameter_Section(int ch_num)
         {
             #region STATUS, DISABLE CHANNEL
             // Record byte 1 holds status in bit 0 and disable-channel in bit 7.
@@ -747,7 +747,7 @@ namespace BelsaLor
         /// Builds row ch_num of write_channel_eeprom_data from the per-channel Global arrays, at
         /// the offsets the reader decodes.
         /// </summary>
-        protected void Set_Channel_Parmeter_For_Write(int ch_num)
+        protected void Set_Channel_Parameter_For_Write(int ch_num)
         {
             #region STATUS, DISABLE CHANNEL
             // Byte 1 is assigned first so that an old disable bit is cleared before bit 7 is set
@@ -898,7 +898,7 @@ namespace BelsaLor
         /// Decodes the channel information block: escalate channel in 5 bits (0-31), timer and tone
         /// in 4 bits each, and used frequency count in 7 bits.
         /// </summary>
-        protected void Check_Channel_Parmeter_Information_Section()
+        protected void Check_Channel_Parameter_Information_Section()
         {
             Global.g_escalate_call_channel = eeprom_data[1] & 0x1F;
             Global.g_escalate_call_timer = eeprom_data[2] & 0x0F;
@@ -912,7 +912,7 @@ namespace BelsaLor
         /// Values are written without masks, so they must fit the field widths the reader masks
         /// with if they are to read back the same.
         /// </summary>
-        protected void Set_Channel_Parmeter_Information_Section_For_Write()
+        protected void Set_Channel_Parameter_Information_Section_For_Write()
         {
             Global.write_channel_information_eeprom_data[1] = (byte)Global.g_escalate_call_channel;
             Global.write_channel_information_eeprom_data[2] = (byte)Global.g_escalate_call_timer;

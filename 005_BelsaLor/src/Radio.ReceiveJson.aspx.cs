@@ -12,7 +12,7 @@ using Newtonsoft.Json;
 
 namespace BelsaLor
 {
-    public partial class Radio : BelsaLor.Applications.basepage.BasePage
+    public partial class Radio : BasePage
     {
         [WebMethod]
         public static object GetChannelsJson(Object Products)
@@ -618,14 +618,14 @@ namespace BelsaLor
                 rf_frequency_count += 4;
                 eeprom_data_save_position += 32;
             }
-            //-----read write_read channel_parmeter_information_section------------------
+            //-----read write_read channel_parameter_information_section------------------
             eeprom_data_save_position = 1840;
             for (int nj = 0; nj < 16; nj++)
             {
                 TotalRead.eeprom_data[nj] = data[eeprom_data_save_position + nj];
             }
-            TotalRead.Check_Channel_Parmeter_Information_Section();
-            //-----read write_read channel_parmeter_section------------------
+            TotalRead.Check_Channel_Parameter_Information_Section();
+            //-----read write_read channel_parameter_section------------------
             eeprom_data_save_position = 1856;
             for (int nj = 0; nj < 16; nj++)
             {
@@ -633,7 +633,7 @@ namespace BelsaLor
                 {
                     TotalRead.eeprom_data[nk] = data[eeprom_data_save_position + nk];
                 }
-                TotalRead.Check_Channel_Parmeter_Section(nj);
+                TotalRead.Check_Channel_Parameter_Section(nj);
                 eeprom_data_save_position += 32;
             }
             //=----read escalate_call_channel_name----
@@ -785,14 +785,14 @@ namespace BelsaLor
                 rf_frequency_count += 4;
                 eeprom_data_save_position += 32;
             }
-            //-----read write_read channel_parmeter_information_section------------------
+            //-----read write_read channel_parameter_information_section------------------
             eeprom_data_save_position = 1840;
             for (int nj = 0; nj < 16; nj++)
             {
                 TotalRead.eeprom_data[nj] = data[eeprom_data_save_position + nj];
             }
-            TotalRead.Check_Channel_Parmeter_Information_Section();
-            //-----read write_read channel_parmeter_section------------------
+            TotalRead.Check_Channel_Parameter_Information_Section();
+            //-----read write_read channel_parameter_section------------------
             eeprom_data_save_position = 1856;
             for (int nj = 0; nj < 16; nj++)
             {
@@ -800,7 +800,7 @@ namespace BelsaLor
                 {
                     TotalRead.eeprom_data[nk] = data[eeprom_data_save_position + nk];
                 }
-                TotalRead.Check_Channel_Parmeter_Section(nj);
+                TotalRead.Check_Channel_Parameter_Section(nj);
                 eeprom_data_save_position += 32;
             }
             //=----read escalate_call_channel_name----

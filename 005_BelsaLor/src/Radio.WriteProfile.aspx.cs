@@ -187,7 +187,7 @@ namespace BelsaLor
                     Console.WriteLine("Radio 연결 확인 완료!");
                     // The serial number is kept globally. Then every entry of
                     // g_read_radio_profile_name equal to it has the flag at the same position in
-                    // g_read_radio_chek_password set to true. That second array must be at least
+                    // g_read_radio_check_password set to true. That second array must be at least
                     // as long as the first.
                     Global.g_serial_number = serialNumber;
                     if (Global.g_read_radio_profile_name != null)
@@ -196,9 +196,9 @@ namespace BelsaLor
                         {
                             if (Global.g_read_radio_profile_name[o] == Global.g_serial_number)
                             {
-                                if(Global.g_read_radio_chek_password[o] == false)
+                                if(Global.g_read_radio_check_password[o] == false)
                                 {
-                                    Global.g_read_radio_chek_password[o] = true;
+                                    Global.g_read_radio_check_password[o] = true;
                                 }
                                 
                             }

@@ -26,11 +26,12 @@ using System.ComponentModel.Design;
 using System.Security.Policy;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using BelsaLor.Applications.basepage;
 
 
 namespace BelsaLor
 {
-    public partial class Radio : BelsaLor.Applications.basepage.BasePage
+    public partial class Radio : BasePage
     {
         /// <summary>
         /// Builds one entry per switched-on channel slot. Along the way it rewrites the slot's
