@@ -2,7 +2,7 @@
 # Builds every project and runs the xunit tests under Mono; ends with "N passed, N failed".
 set -uo pipefail
 cd "$(dirname "$0")"
-for p in 0*/*.csproj stubs/*/*.csproj tests/*/*.csproj; do
+for p in */*.csproj stubs/*/*.csproj tests/*/*.csproj; do
   dotnet build "$p" -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 done
 # Each runner runs beside its program in one domain, so the tests see its base folder as it does.

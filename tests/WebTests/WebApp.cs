@@ -12,7 +12,7 @@ namespace WebTests
 {
     public sealed class WebApp : IDisposable
     {
-        public static readonly string Src = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../005_BelsaLor/src"));
+        public static readonly string Src = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../BelsaLor/src"));
         /// <summary>The profile folder as the page's path box shows it.</summary>
         public static readonly string Profiles = Src + @"\data\user\LOCAL";
         const string Url = "http://127.0.0.1:8091/";
