@@ -216,11 +216,11 @@ namespace BelsaLor
 
             Radio radio = new Radio();
 
-            string tmp = (string)jArray[0]["id"];
+            string profile_list_id = (string)jArray[0]["id"];
 
-            tmp = tmp.Substring(15);
+            profile_list_id = profile_list_id.Substring(15);
 
-            int i = Int32.Parse(tmp);
+            int i = Int32.Parse(profile_list_id);
 
             string file_name = Global.g_profile_data_address[i] + "\\" + Global.g_profile_data_name[i] + ".cpg";
 

@@ -350,9 +350,9 @@ namespace BelsaLor
             JArray ja = JArray.Parse(SendDeleteReadRadioDb);
             Radio mdf = new Radio();
 
-            string Delser_Name = (string)ja[0]["serial_name"];
+            string delete_serial_name = (string)ja[0]["serial_name"];
 
-            mdf.SqliteExecuteNonQuery("delete from read_radio_info WHERE read_radio_name = '" + EscapeSqlText(Delser_Name) + "'");
+            mdf.SqliteExecuteNonQuery("delete from read_radio_info WHERE read_radio_name = '" + EscapeSqlText(delete_serial_name) + "'");
             if(Global.g_read_radio_profile_name  != null)
             {
                 Global.g_read_radio_profile_name = null;
@@ -362,20 +362,20 @@ namespace BelsaLor
             Global.g_confirm_password = "";
 
             // 目前只用於抓取有沒有亞舊資料, 因為 Index 不會是透過 js 記錄下來的數字, 而是持續爬增的值
-            DataSet dt = (DataSet)mdf.SqliteQuery("select read_radio_name from read_radio_info ");
-            if (dt != null && dt.Tables.Count > 0 && dt.Tables[0].Rows.Count > 0)
+            DataSet dsReadRadio = mdf.SqliteQuery("select read_radio_name from read_radio_info ");
+            if (dsReadRadio != null && dsReadRadio.Tables.Count > 0 && dsReadRadio.Tables[0].Rows.Count > 0)
             {
-                int length = dt.Tables[0].Rows.Count + 1;
+                int length = dsReadRadio.Tables[0].Rows.Count + 1;
                 Global.g_read_radio_profile_name = new string[length];
-                for (int i = 0; i < dt.Tables[0].Rows.Count; i++)
+                for (int i = 0; i < dsReadRadio.Tables[0].Rows.Count; i++)
                 {
                     string Index = (i + 1).ToString();
-                    string name = dt.Tables[0].Rows[i][0].ToString();
+                    string name = dsReadRadio.Tables[0].Rows[i][0].ToString();
                     Global.g_read_radio_profile_name[i + 1] = name;
 
                     Global.g_check_read_password[i + 1] = false;
                 }
-                return dt.Tables.Count;
+                return dsReadRadio.Tables.Count;
             }
             else return 0;
         }
@@ -871,20 +871,20 @@ namespace BelsaLor
             
 
 
-            string path3 = file_path + "\\" + file_name + ".cpg";
-            using (FileStream NewUserCsvFile = new FileStream(path3, FileMode.Create, FileAccess.Write, FileShare.None))
+            string profile_file_path = file_path + "\\" + file_name + ".cpg";
+            using (FileStream profile_file = new FileStream(profile_file_path, FileMode.Create, FileAccess.Write, FileShare.None))
             {
                 for (int i = 0; i < Global.g_radio_data.Length; i++)
                 {
-                    NewUserCsvFile.WriteByte(Global.g_radio_data[i]);
+                    profile_file.WriteByte(Global.g_radio_data[i]);
                 }
-                NewUserCsvFile.Close();
+                profile_file.Close();
             }
 
             save_to_profile.Add(new save_to_profile_data
             {
                 save_to_profile_status = "Success",
-                save_to_profile_path = path3,
+                save_to_profile_path = profile_file_path,
                 save_to_profile_name = file_name
 
             });
@@ -967,13 +967,13 @@ namespace BelsaLor
 
             //New DIY path save location
             string newPath = Global.g_save_file_path + "\\" + Global.g_open_profile_name + ".cpg";
-            using (FileStream NewUserCsvFile = new FileStream(newPath, FileMode.Create))
+            using (FileStream profile_file = new FileStream(newPath, FileMode.Create))
             {
                 for (int i = 0; i < Global.g_radio_data.Length; i++)
                 {
-                    NewUserCsvFile.WriteByte(Global.g_radio_data[i]);
+                    profile_file.WriteByte(Global.g_radio_data[i]);
                 }
-                NewUserCsvFile.Close();
+                profile_file.Close();
             }
             
 

@@ -1602,7 +1602,7 @@ namespace BelsaLor
 
                     // True means the serial number is not yet in the in-memory list and must be
                     // inserted; it turns false on a match.
-                    bool checkduprication = true;
+                    bool check_duplication = true;
 
                     //read radio list
 
@@ -1617,13 +1617,13 @@ namespace BelsaLor
                         {
                             if (Global.g_read_radio_profile_name[temp_index] == Global.g_serial_number)
                             {
-                                checkduprication = false;
+                                check_duplication = false;
                                 break;
                             }
                         }
                     }
 
-                    if (checkduprication)
+                    if (check_duplication)
                     {
                         // Single quotes in the serial number are doubled so it stays one SQL
                         // string literal inside the insert.

@@ -21,7 +21,6 @@ namespace BelsaLor
             int tmp_import_voice_file_data_array_num = 0;
 
             string sJSON = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(Products);
-            object person = new System.Web.Script.Serialization.JavaScriptSerializer().DeserializeObject(sJSON);
 
             JArray ja = JArray.Parse(sJSON);
           
@@ -359,7 +358,7 @@ namespace BelsaLor
             JArray ja = JArray.Parse(sJSON);
 
             int tx_Set_Channel_Number;
-            bool access_Tx_Setting_lonoff_is_on = false;
+            bool escalate_call_channel_found = false;
 
             tx_Set_Channel_Number = (int)ja[0]["tx_channel_number"];
             Global.g_channel_name[tx_Set_Channel_Number] = (string)ja[0]["ch_name"];
@@ -443,7 +442,7 @@ namespace BelsaLor
                     {
                         if (Global.g_channel_name[channel_number] == Global.g_escalate_call_channel_name)
                         {
-                            access_Tx_Setting_lonoff_is_on = true;
+                            escalate_call_channel_found = true;
                             Global.g_escalate_call_channel = channel_number + 1;
                         }
                     }
@@ -451,7 +450,7 @@ namespace BelsaLor
             }
 
             //Check E.C., if there is not corresposding channel
-            if (access_Tx_Setting_lonoff_is_on == false)
+            if (escalate_call_channel_found == false)
             {
                 Global.g_escalate_call_channel = 0;
                 Global.g_escalate_call_channel_name = "";

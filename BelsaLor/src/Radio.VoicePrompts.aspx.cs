@@ -772,9 +772,9 @@ namespace BelsaLor
             {
                 string folder, root;
                 root = Server.MapPath(".");
-                string udir = Server.MapPath(".");
-                string testdir = udir + @"\data\user\LOCAL";
-                folder = testdir;
+                string app_dir = Server.MapPath(".");
+                string profile_dir = app_dir + @"\data\user\LOCAL";
+                folder = profile_dir;
                 root = folder.Substring(0, folder.IndexOf('\\'));
 
                 System.IO.DirectoryInfo di = new DirectoryInfo(folder);
@@ -798,7 +798,7 @@ namespace BelsaLor
                 SaveFileBrowser.RootFolder = root + "\\";
                 SaveFileBrowser.Refresh();
 
-                Global.g_save_read_radio_path = udir;
+                Global.g_save_read_radio_path = app_dir;
                 Global.g_profile_data_save_address = folder;
                 SqliteExecuteNonQuery("insert into my_profile_data_address values('" + Global.g_save_file_path.Replace("'", "''") + "')");
 

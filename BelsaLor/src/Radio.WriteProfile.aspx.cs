@@ -897,9 +897,9 @@ namespace BelsaLor
                             // 0x10000 + 0x100 + 0xFEFF). The file must therefore be at least
                             // 0x102030 bytes long whenever that channel's name is blank.
                             byte[] writeVoicedata = new byte[0xFF00];
-                            // count255_2 is reset per chunk, so it counts the 0xFF bytes of that
+                            // ff_count is reset per chunk, so it counts the 0xFF bytes of that
                             // chunk alone.
-                            int count255_2 = 0;
+                            int ff_count = 0;
 
                             for (int l = 0; l < 0xFF00; l++)
                             {
@@ -917,19 +917,19 @@ namespace BelsaLor
                                     radio.write_data_buffer[k] = writeVoicedata[k + l];
                                 }
 
-                                count255_2 = 0;
+                                ff_count = 0;
                                 for (int m = 0; m < 256; m++)
                                 {
                                     if (radio.write_data_buffer[m] == 0xFF)
                                     {
-                                        count255_2 += 1;
+                                        ff_count += 1;
                                     }
                                 }
 
                                 // Sending stops at the first chunk made entirely of 0xFF bytes
                                 // (256 of them), and that chunk is not sent. Chunks with 200 and
                                 // then 60 such bytes are both sent.
-                                if (count255_2 > 255) break;
+                                if (ff_count > 255) break;
 
                                 count = 0;
                                     do
