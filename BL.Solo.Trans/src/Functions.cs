@@ -231,9 +231,9 @@ namespace BL.Solo.Trans
             if ((self as IListField).AbsIndex != 0)
             {
                 string textValue = (self as IListField).StrValue;
-                IRangeField channelCount = self.GetField("/root/DY/DynamicSetting/numberOfChannels") as IRangeField;
-                int channels = Convert.ToInt32(channelCount.Value);
-                int max = Convert.ToInt32(channelCount.Max);
+                IRangeField channelCountField = self.GetField("/root/DY/DynamicSetting/numberOfChannels") as IRangeField;
+                int channels = Convert.ToInt32(channelCountField.Value);
+                int max = Convert.ToInt32(channelCountField.Max);
 
                 if (channels > max)
                 {
