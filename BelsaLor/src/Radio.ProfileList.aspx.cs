@@ -22,7 +22,7 @@ namespace BelsaLor
     public partial class Radio : BasePage
     {
         //시리얼통신모듈
-        // serial: declared in Radio.10.aspx.cs
+        // serial: declared in Radio.WriteProfile.aspx.cs
 
         private static string SqlText(string value)
         {
